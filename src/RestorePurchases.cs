@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
+
+public class RestorePurchases : MonoBehaviour
+{
+    void Awake()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no fields or methods, so attaching it adds no behaviour.
+/// </summary>
+public class _03_MonsterValue : MonoBehaviour
+{
+
+}

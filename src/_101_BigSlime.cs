@@ -1,0 +1,118 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+//101大史萊姆
+public class _101_BigSlime : MonoBehaviour
+{
+    Monster Me;//怪物本身
+    _07_BattelControl BattelControl;//戰鬥清單
+    isPlayer_All You;//獲得mc的資料
+    _04_MusicControl MusicControl;//資料
+    float InterimStr;//臨時攻擊力
+
+    public GameObject m_GoldRush;//金錢攻擊
+    //-----------------------
+    int SkillOrder = 0;//紀錄目前第幾技能
+    /// <summary>
+    /// Entries must be 0 or 1; other values start nothing and the turn never ends.
+    /// </summary>
+    int[] SkillTable = new int[] { 0,1 };//記寄技能順學表(0=普通攻擊,1=金錢攻擊)
+    //--------------------------
+    public void isReset()//重製
+    {
+        Me = gameObject.GetComponent<Monster>();//獲得怪物模板
+        BattelControl = Me.BattelControl;//戰鬥清單
+        MusicControl = Me.GameControl.MusicControl;//取用音樂
+    }
+    //---------------------------
+    public void Atk()//怪物行動
+    {
+        You = BattelControl.m_Player;
+        //  //如果有鬥志
+        if (Me.Fight)
+        {
+            //  //攻擊力在攻擊力1.5~3.1倍
+            InterimStr = Me.Str * Random.Range(1.5f, 3.1f);
+            //  //卸除鬥志
+            Me.Fight = false;
+        }
+        else
+        {
+            //  //如無攻擊力在攻擊力0.9~1.2倍
+            InterimStr = Me.Str * Random.Range(0.9f, 1.2f);
+        }
+        switch (SkillTable[SkillOrder])//根據順序表
+        {
+            case 0: StartCoroutine(Normal_Atk()); break;//普通攻擊
+            case 1: StartCoroutine(Skill_GoldAtk()); break;//金錢攻擊
+        }
+      
+        //--------------
+        SkillOrder += 1;//技能順序自動推算
+        if (SkillOrder >= SkillTable.Length) { SkillOrder = 0; }//終點後會從變回開頭
+        // Next-attack button shows whether the gold attack comes next.
+        BattelControl.m_NextAttack.interactable = (SkillTable[SkillOrder] != 0);//下回合是不是不是普通攻擊
+        }
+    //-------------------------
+    IEnumerator Normal_Atk()//普通攻擊
+    {
+        Me.Anim.Play("Atk", 0, 0.0f);//播放動畫
+        int Your_Hp = You.HP;//取得自己HP
+        bool Critical = (Random.Range(0, 100) <= Me.Cri_P);//暴擊率
+        yield return new WaitForSeconds(0.35f);//停止一段時間
+        //造成攻擊
+        You.Damage(null, InterimStr, Critical);//給主角傷害
+        MusicControl.SEPlay("GoldSlime/GoldSlime_Atk");//音樂
+
+        //------------
+        yield return new WaitForSeconds(1.0f);//停止一段時間
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>" +
+             (Your_Hp - You.HP) + "</color>傷害!");
+        Me.Over_T();//扣除加速狀態        
+        //回合結束
+        Over_Trun(1.0f);//加速倍率
+    }
+    //--------------------------
+    IEnumerator Skill_GoldAtk()//金錢攻擊
+    {
+        BattelControl.Map_B(true);//關閉地板
+        //-------------------------------
+
+        m_GoldRush.gameObject.SetActive(false);//關閉金錢特效
+        Me.Anim.Play("Atk", 0, 0.0f);//播放動畫
+        int Your_Hp = You.HP;//取得自己HP
+        // One crit roll covers the single gold hit.
+        bool Critical = (Random.Range(0, 100) <= Me.Cri_P);//暴擊率
+        yield return new WaitForSeconds(0.35f);//停止一段時間
+        //--
+        m_GoldRush.gameObject.SetActive(true);//打開金錢特效
+        // Gold attack deals 2.6 times InterimStr, e.g. Str 100 at 1.0 gives 260 before crit.
+        You.Damage(null, (InterimStr * 2.6f), Critical);//給主角傷害
+        MusicControl.SEPlay("GoldSlime/GoldSlime_Atk");//音樂
+        MusicControl.SEPlay("GoldSlime/GoldAttack");//音樂
+        //------------
+        yield return new WaitForSeconds(1.0f);//停止一段時間
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>金錢攻擊</color>，造成<color=#FF0000FF>" +
+             (Your_Hp - You.HP) + "</color>傷害!");
+        //------------
+        BattelControl.Map_B(false);//關閉地板
+        //------------
+        Me.Over_T();//扣除加速狀態        
+        //回合結束
+        Over_Trun(0.9f);//加速倍率
+    }
+    //--------------------------------
+    public void Over_Trun(float x)//回合結束
+    {
+        Me.Speed = Mathf.CeilToInt(Me.Agi * x);
+        //--
+        BattelControl.Monster_Turn = 0f; BattelControl.Full_Goal = false;//等待時間歸0
+        //如怪物還暈
+        if (BattelControl.isMonster_Stun)
+        {
+            BattelControl.isMonster_Stun = false;//怪物暈眩解除
+            BattelControl.M_Stun.gameObject.SetActive(BattelControl.isMonster_Stun);
+        }
+    }
+}
