@@ -324,7 +324,7 @@ public class Monster : MonoBehaviour
 	}
 
 	//【受到傷害】(Damage)(受傷方 受傷數值 是否會心)
-	public void Damage(string F,float D,bool cri)
+	public void Damage(string F,float D,bool Crit)
 	{
 		if(HP>0 && !GameControl.BT.GameOver)
 		{
@@ -341,7 +341,7 @@ public class Monster : MonoBehaviour
 			else 
 			{
 				Anim.Play("Injured",0,0);
-				if(cri)
+				if(Crit)
 				{
 					// A critical hit multiplies the raw value by 1.5 before defence is applied.
 					int Damage_1 = Def_m(D*1.5f);

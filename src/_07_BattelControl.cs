@@ -1041,8 +1041,8 @@ public class _07_BattelControl : MonoBehaviour {
             m_AdmobI.ShowAd();
         }
     }
-    public void Map_B(bool B) {
-        GameControl.MapBlack.SetBool("Black", B);
+    public void Map_B(bool mask) {
+        GameControl.MapBlack.SetBool("Black", mask);
     }
     public void Exit() {
         Application.Quit();

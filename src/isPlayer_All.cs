@@ -118,7 +118,7 @@ public class isPlayer_All : MonoBehaviour
     /// A negative D heals by its magnitude, capped at MaxHP, and a positive D is damage. Nothing
     /// happens once HP is 0 or the battle is over.
     /// </summary>
-    public void Damage(string F, float D, bool cri)
+    public void Damage(string F, float D, bool Crit)
     {
         if (HP > 0 && !BattelControl.GameOver)
         {
@@ -167,7 +167,7 @@ public class isPlayer_All : MonoBehaviour
                 }
                 else
                 {
-                    if (cri)
+                    if (Crit)
                     {
                         // Critical hits multiply the raw damage by 1.5 before defense is applied.
                         int a1 = Def_m(D * 1.5f);

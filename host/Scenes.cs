@@ -1,0 +1,369 @@
+// The start's scene builders: what Unity keeps in the scene files "Home" and "01" and in the
+// prefabs, built in code. Values that only a scene held (monster stats, floors, names) are the
+// plainest set that lets every job run.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("Home", Home);
+        Engine.RegisterScene("01", Battle);
+    }
+
+    // ---------------- scene "Home" ----------------
+    static void Home()
+    {
+        GameObject root = Root("Home");
+        Sounds(root);
+        GameObject home = Make("Home", root, typeof(_Home_MapMve), typeof(_04_MusicControl));
+        _999_Difficult difficult = Make("Difficult", root, typeof(_999_Difficult)).GetComponent<_999_Difficult>();
+        home.GetComponent<_Home_MapMve>().Diff_Obj = difficult.gameObject;
+        Fill(root);
+        _Home_MapMve map = home.GetComponent<_Home_MapMve>();
+        foreach (GameObject hidden in new[] { map.New_Ver, map.Start_Btn, map.Loading_Obj, map.ThankObj, difficult.gameObject, difficult.CheckOver })
+            hidden.SetActive(false);
+        root.SetActive(true);
+    }
+
+    // ---------------- scene "01" ----------------
+    static void Battle()
+    {
+        GameObject root = Root("01");
+        GameObject prefabs = Make("Prefabs", root);
+        prefabs.SetActive(false);
+
+        GameObject gc = Make("GameControl", root, typeof(GameControl), typeof(_01_ClickSakura), typeof(_03_MonsterValue),
+            typeof(_04_MusicControl), typeof(_99_Language), typeof(_07_BattelControl));
+        GameControl control = gc.GetComponent<GameControl>();
+        _07_BattelControl bt = gc.GetComponent<_07_BattelControl>();
+        Sounds(root);
+        Make("Main Camera", root, typeof(Camera));
+
+        // The five heroes, each with its class, an Animator and the hit sound as first child.
+        isPlayer_All party = Make("Player_ALL", root, typeof(isPlayer_All)).GetComponent<isPlayer_All>();
+        Type[] classes = { typeof(isMagician), typeof(isWarrior), typeof(isArcher), typeof(isPlayQueen), typeof(isPlayYukihime) };
+        string[] names = { "亞莉亞", "萊諾", "夏佐", "女王蜂", "舞雪姬" };
+        party.Player_Hero = new Player[5];
+        party.Change_Btn = new Button[5];
+        for (int i = 0; i < 5; i++)
+        {
+            GameObject hero = Make("Hero" + (i + 1), party.gameObject, typeof(Player), classes[i], typeof(Animator));
+            Make("DamegeSE", hero);
+            party.Player_Hero[i] = hero.GetComponent<Player>();
+            party.Player_Hero[i].Number_Player = i + 1;
+            party.Player_Hero[i].Name_Player = names[i];
+            party.Change_Btn[i] = Make("Change_Btn" + i, party.gameObject, typeof(Button)).GetComponent<Button>();
+        }
+        party.isFight_Hero = party.Old_Player = party.Player_Hero[0];
+
+        // The quiz: the topic with its scoreboard, banks and kana tables, and three answer buttons.
+        GameObject topic = Make("Topic", root, typeof(_08_Topic), typeof(_11_Scoreboard), typeof(_10_QuestionBank),
+            typeof(_10_QuestionBank2), typeof(_10_QuestionBank3), typeof(GoJyuOn), typeof(Animator));
+        for (int i = 0; i < 3; i++)
+        {
+            _09_AnsEnter answer = Make("Answer" + i, topic, typeof(_09_AnsEnter), typeof(Button)).GetComponent<_09_AnsEnter>();
+            topic.GetComponent<_08_Topic>().isTest_Option[i] = answer;
+            answer.AnsEnter_Text = Make("Text", answer.gameObject, typeof(Text)).GetComponent<Text>();
+        }
+        bt.Option_2 = Make("Option_2", root, typeof(isSkill_Selection));
+        bt.Win_Obj = Make("Win_Obj", root, typeof(isSettlement));
+        bt.m_BattelNote = Make("BattelNote", root, typeof(isBattelNote)).GetComponent<isBattelNote>();
+        bt.Over_Lv = 30;
+        Monsters(bt, prefabs);
+
+        // The floating numbers, cloned by _01_ClickSakura.
+        _01_ClickSakura pool = gc.GetComponent<_01_ClickSakura>();
+        pool.Sakura = Number(prefabs, "Sakura", true);
+        pool.CriHP = Number(prefabs, "CriHP", false);
+        pool.CureHP = Number(prefabs, "CureHP", false);
+        pool.PoisonHP = Number(prefabs, "PoisonHP", false);
+
+        Pages(root, control, prefabs);
+        Make("Admob", root, typeof(AdmobGet), typeof(AdmobBar), typeof(AdmobInterstitial));
+        Make("FristTeacher", root, typeof(_100_FristTeacher));
+        Make("Test_Log", root, typeof(_999_Test_Log));
+        Make("RestorePurchases", root, typeof(RestorePurchases));
+        Visuals(root);
+
+        Fill(root);
+        foreach (GameObject hidden in new[] { topic, bt.Option_1, bt.Option_2, bt.Option_3, bt.Option_4, bt.Win_Obj, bt.Lose_Declaration,
+            control.isSystem, control.Interpretation_Black, control.Commentary_windows, control.Bag_Open, control.GoToFB.gameObject })
+            hidden.SetActive(false);
+        root.SetActive(true);
+    }
+
+    static void Monsters(_07_BattelControl bt, GameObject prefabs)
+    {
+        // Number, class, name, floor where it starts to appear, floor where it dies out.
+        object[][] normal =
+        {
+            new object[] { 1, typeof(isSlime), "史萊姆", 1, 6 },
+            new object[] { 2, typeof(isSlime_Blue), "藍史萊姆", 2, 8 },
+            new object[] { 3, typeof(isSlime_Green), "綠史萊姆", 4, 10 },
+            new object[] { 5, typeof(isPupa), "蜂蛹", 6, 12 },
+            new object[] { 6, typeof(isBeeSoldier), "蜂兵", 8, 14 },
+            new object[] { 7, typeof(isBeeGuards), "蜂衛", 10, 16 },
+            new object[] { 8, typeof(isBeeChief), "蜂隊長", 12, 18 },
+            new object[] { 9, typeof(isDesertWolf), "沙漠狼", 14, 20 },
+            new object[] { 10, typeof(isSnowWolf), "雪狼", 16, 22 },
+            new object[] { 11, typeof(isIceGiant), "冰巨人", 18, 24 },
+            new object[] { 12, typeof(isCatArcher), "貓弓手", 20, 26 },
+            new object[] { 13, typeof(isCatAssassin), "貓刺客", 22, 28 },
+            new object[] { 14, typeof(isSkullSoldier), "骷髏兵", 24, 31 },
+            new object[] { 15, typeof(isSkullLancer), "骷髏槍兵", 26, 31 },
+            new object[] { 16, typeof(isSoul), "幽魂", 28, 31 },
+        };
+        GameObject holder = Make("Distribution", bt.gameObject, typeof(isMonsterDistribution));
+        isMonsterDistribution distribution = holder.GetComponent<isMonsterDistribution>();
+        bt.MonsterDistribution = distribution;
+        distribution.Normal_Monster = normal.Select(m => Monster(prefabs, (int)m[0], (Type)m[1], (string)m[2], (int)m[3], (int)m[4])).ToArray();
+        distribution.Monster_017 = Monster(prefabs, 17, typeof(isSnowBeast), "小雪獸", 0, 0);
+        for (int i = 0; i < bt.MMMMMMMMMMM.Length; i++)
+            bt.MMMMMMMMMMM[i] = i < distribution.Normal_Monster.Length ? distribution.Normal_Monster[i] : distribution.Monster_017;
+
+        // Bosses, loaded by Resources.Load("Boss/" + number); 110, 120 and 131-133 are main bosses.
+        string[] bosses =
+        {
+            "巨型史萊姆", "蜂后", "劇毒史萊姆", "騎士", "蜂后", "狼王", "冰泰坦", "蜂后", "銀狼", "雪姬",
+            "貓勇者", "雪姬", "蜂后", "貓神射手", "少校", "雪姬", "魔女", "膽小鬼", "騎兵", "魔女",
+            "蜂后", "雪姬", "魔女", "蜂后", "雪姬", "魔女", "蜂后", "雪姬", "魔女", null,
+            "蜂后", "雪姬", "魔女",
+        };
+        Assembly game = typeof(Monster).Assembly;
+        for (int n = 101; n <= 133; n++)
+        {
+            if (bosses[n - 101] == null) continue;
+            Type type = game.GetTypes().First(t => t.Name.StartsWith("_" + n + "_"));
+            Monster boss = Monster(prefabs, n, type, bosses[n - 101], 0, 0);
+            boss.isMVP = true;
+            boss.isMainBoss = n == 110 ? 1 : n == 120 ? 2 : n > 130 ? 3 : 0;
+            boss.HP_Value = 200;
+            boss.STR_Value = 12;
+            boss.DEF_Value = 6;
+            boss.HP_Lv = 40f;
+            boss.Str_Lv = 2f;
+            boss.Def_Lv = 1f;
+            Engine.Resources["Boss/" + n] = boss.gameObject;
+        }
+    }
+
+    static Monster Monster(GameObject prefabs, int number, Type type, string name, int appear, int noAppear)
+    {
+        GameObject go = Make(type.Name, prefabs, typeof(Monster), type, typeof(_05_Treasure), typeof(Animator));
+        Make("DamegeSE", go);
+        Monster m = go.GetComponent<Monster>();
+        m.Number_Monster = number;
+        m.Name_Monster = name;
+        m.m_Appear = appear;
+        m.m_NoAppear = noAppear;
+        m.HP_Value = 50;
+        m.STR_Value = 8;
+        m.DEF_Value = 4;
+        m.AGI_Value = 8;
+        m.LUK_Value = 4;
+        m.HP_Lv = 12f;
+        m.Str_Lv = 1.2f;
+        m.Def_Lv = 0.6f;
+        m.Agi_Lv = 0.2f;
+        m.Luk_Lv = 0.3f;
+        _05_Treasure loot = go.GetComponent<_05_Treasure>();
+        loot.NormalWater_1 = 2;
+        loot.NormalWater_2 = 3;
+        loot.WinningWater = 4;
+        loot.NormalProp_1 = 11;
+        loot.NormalProp_2 = 12;
+        loot.WinningProp = 15;
+        return m;
+    }
+
+    static GameObject Number(GameObject prefabs, string name, bool pooled)
+    {
+        GameObject go = Make(name, prefabs, typeof(_02_Sakura));
+        _02_Sakura sakura = go.GetComponent<_02_Sakura>();
+        sakura.isRe = pooled;
+        sakura.recoveryTime = 1f;
+        sakura.HPText = Make("HPText", go, typeof(Text)).GetComponent<Text>();
+        return go;
+    }
+
+    static void Pages(GameObject root, GameControl control, GameObject prefabs)
+    {
+        GameObject menu = Make("Menu", root);
+        control.isPage = new GameObject[6];
+        control.isPage_Btn = new Button[6];
+        for (int i = 0; i < 6; i++)
+            control.isPage_Btn[i] = Make("Page_Btn" + i, menu, typeof(Button)).GetComponent<Button>();
+
+        // Page 0: the map with its stars and the mana.
+        GameObject map = control.isPage[0] = Make("Map_Page", root);
+        control.m_StarLv = Make("Star", map, typeof(isStar)).GetComponent<isStar>();
+        control.ManaTime = Make("ManaTime", map, typeof(_13_ManaTime)).GetComponent<_13_ManaTime>();
+        control.MapControl = Make("MapControl", map, typeof(_06_MapControl)).GetComponent<_06_MapControl>();
+
+        // Page 1: the kana pad, its reference sheets and the locks on what is not open yet.
+        GameObject kana = control.isPage[1] = Make("Draw", root, typeof(_14_Draw), typeof(isJapan_Evolution));
+        GameObject pencil = Make("Pencil", prefabs);
+        typeof(_14_Draw).GetField("Pencil", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(kana.GetComponent<_14_Draw>(), pencil);
+        int[][] locks = { new[] { 5, 3 }, new[] { 11, 7 }, new[] { 19, 10 }, new[] { 25, 15 } };
+        for (int i = 0; i < locks.Length; i++)
+        {
+            WordLock wordLock = Make("WordLock" + i, kana, typeof(WordLock)).GetComponent<WordLock>();
+            wordLock.Easy_UnLock = locks[i][0];
+            wordLock.Hard_UnLock = locks[i][1];
+            Make("Text", wordLock.gameObject, typeof(Text));
+        }
+
+        // Page 2: the heroes' stats.
+        control.isPage[2] = Make("Value_Page", root, typeof(isValue_Page), typeof(isValue_Computer), typeof(Animator));
+
+        // Page 3: the talents, eight rows of icon, text and upgrade button.
+        GameObject success = control.isPage[3] = Make("Success_Page", root, typeof(isSuccess_Page));
+        int[] adds = { 7, 7, 4, 1, 1, 2, 7, 2 };
+        for (int i = 0; i < 8; i++)
+        {
+            GameObject row = Make("Talent" + (i + 1), success, typeof(isSuccess_Achievement));
+            Make("Icon", row, typeof(Button));
+            Make("Text", row, typeof(Text));
+            Make("Upgrade_Btn", row, typeof(Button));
+            isSuccess_Achievement talent = row.GetComponent<isSuccess_Achievement>();
+            talent.Add = adds[i];
+            talent.Inner_text = new[] { "等級 ", "效果 +", "%" };
+        }
+
+        // Page 4: the bag, a slot per item with its icon and count.
+        GameObject bag = control.isPage[4] = Make("Bag_Page", root, typeof(isBag_Page));
+        isBag_Page bagPage = bag.GetComponent<isBag_Page>();
+        for (int i = 0; i < bagPage.Prop.Length; i++)
+        {
+            bagPage.Prop[i] = Make("Prop_" + (i + 1), bag, typeof(isBag_Prop)).GetComponent<isBag_Prop>();
+            Make("Icon", bagPage.Prop[i].gameObject, typeof(Image));
+            Make("Quantity", bagPage.Prop[i].gameObject, typeof(Text));
+        }
+        bagPage.Bag_Open = control.Bag_Open = Make("Bag_Open", root, typeof(Button));
+
+        // Page 5: the shop, whose list puts what is owned last.
+        GameObject shop = control.isPage[5] = Make("Shop_Page", root, typeof(Purchaser));
+        GameObject list = Make("Shop_List", shop, typeof(ChildChange));
+        ChildChange change = list.GetComponent<ChildChange>();
+        change.m_VIP = Make("forestvip", list);
+        change.m_Donate_30 = Make("forest30", list);
+        change.m_Donate_120 = Make("forest120", list);
+        change.m_Donate_300 = Make("forest300", list);
+        shop.GetComponent<Purchaser>().Buy_Obj = list;
+        control.GoToFB = Make("GameIAP", root, typeof(_100_GameIAP)).GetComponent<_100_GameIAP>();
+
+        for (int i = 1; i < 6; i++) control.isPage[i].SetActive(false);
+
+        // The guide books, shut until opened.
+        Type[] books = { typeof(TBook_1), typeof(TBook_2), typeof(TBook_3) };
+        control.Teacher_Book = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            control.Teacher_Book[i] = Make(books[i].Name, root, books[i]);
+            control.Teacher_Book[i].SetActive(false);
+        }
+        control.m_Article = new[] { Make("Article_Title", root, typeof(Text)).GetComponent<Text>(), Make("Article_Text", root, typeof(Text)).GetComponent<Text>() };
+
+        // A pressable button and an item with a tooltip.
+        Make("Press_Button", menu, typeof(Button), typeof(ButtonMove));
+        m_Description tip = Make("Description", menu, typeof(m_Description)).GetComponent<m_Description>();
+        tip.m_Title = "速度";
+        tip.m_Article = "影響行動條的速度。";
+        tip.PosY = -50f;
+    }
+
+    static void Visuals(GameObject root)
+    {
+        CameraTarget aim = Make("CameraTarget", root, typeof(CameraTarget)).GetComponent<CameraTarget>();
+        aim.m_TargetOffset = Make("Target", root).transform;
+        aim.m_TargetOffset.localPosition = new Vector3(0, 0, 10);
+        Make("FlareHolder", root, typeof(RotateFlareHolder));
+        GameObject sky = Make("SkyDome", root, typeof(MeshFilter), typeof(MeshCollider), typeof(ReverseNormals));
+        Mesh mesh = new Mesh { normals = new[] { new Vector3(0, 0, 1), new Vector3(0, 1, 0), new Vector3(1, 0, 0) } };
+        mesh.SetTriangles(new[] { 0, 1, 2 }, 0);
+        sky.GetComponent<MeshFilter>().mesh = mesh;
+        Make("Effect", root, typeof(_00_Delete)).GetComponent<_00_Delete>().DelTime = 2f;
+    }
+
+    // ---------------- helpers ----------------
+    static GameObject Root(string name)
+    {
+        GameObject root = new GameObject("Scene " + name);
+        root.SetActive(false);
+        return root;
+    }
+
+    static void Sounds(GameObject root)
+    {
+        foreach (string name in new[] { "Music", "SE", "Voice" }) Make(name, root, typeof(AudioSource));
+    }
+
+    /// <summary>A child object of parent with the given components, placed before they are added.</summary>
+    public static GameObject Make(string name, GameObject parent, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        foreach (Type t in components) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>
+    /// The generic pass: every serialized field of an object or component type that is still unset
+    /// points at the scene's one instance of a game type, or gets a blank placeholder; arrays keep
+    /// their length. Placeholders carrying a game script start inactive.
+    /// </summary>
+    static void Fill(GameObject root)
+    {
+        Assembly game = typeof(GameControl).Assembly;
+        List<Component> all = Tree(root).SelectMany(Engine.ComponentsOf).ToList();
+        for (int k = 0; k < all.Count; k++)
+        {
+            Component owner = all[k];
+            if (owner.GetType().Assembly != game) continue;
+            foreach (FieldInfo f in Engine.SerializedFields(owner.GetType()))
+            {
+                if (f.IsDefined(typeof(HideInInspector))) continue;
+                if (f.FieldType.IsArray && f.GetValue(owner) is Array array)
+                {
+                    for (int i = 0; i < array.Length; i++)
+                        if (array.GetValue(i) as UnityEngine.Object == null && Needed(f.FieldType.GetElementType()))
+                            array.SetValue(Placeholder(f.Name + i, f.FieldType.GetElementType(), owner, all, game), i);
+                }
+                else if (Needed(f.FieldType) && f.GetValue(owner) as UnityEngine.Object == null)
+                    f.SetValue(owner, Placeholder(f.Name, f.FieldType, owner, all, game));
+            }
+        }
+    }
+
+    static bool Needed(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
+
+    static object Placeholder(string name, Type type, Component owner, List<Component> all, Assembly game)
+    {
+        if (type.Assembly == game)
+        {
+            Component[] found = all.Where(type.IsInstanceOfType).ToArray();
+            if (found.Length == 1) return found[0];
+        }
+        GameObject go = Make(name, owner.gameObject);
+        if (type == typeof(GameObject)) return go;
+        if (type == typeof(Transform)) return go.transform;
+        if (type.Assembly == game) go.SetActive(false);
+        Component c = go.AddComponent(type);
+        all.Add(c);
+        return c;
+    }
+
+    static IEnumerable<GameObject> Tree(GameObject g)
+    {
+        yield return g;
+        for (int i = 0; i < g.transform.childCount; i++)
+            foreach (GameObject c in Tree(g.transform.GetChild(i).gameObject)) yield return c;
+    }
+}

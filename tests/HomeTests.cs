@@ -1,0 +1,60 @@
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class HomeTests : Play
+{
+    [Fact]
+    public void FirstRunSeedsTheSaveOnceAndShowsThePicker()
+    {
+        Home();
+        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(100, PlayerPrefs.GetInt("BossHP"));
+        Assert.Equal(1, PlayerPrefs.GetInt("FristPlay"));
+        Assert.True(GameObject.Find("Difficult") != null);
+        Assert.True(GameObject.Find("Start_Btn") == null);
+
+        PlayerPrefs.SetInt("Gold", 5);
+        PlayerPrefs.SetInt("DifficultLV", 3);
+        Home();
+        Assert.Equal(5, PlayerPrefs.GetInt("Gold"));
+        Assert.True(GameObject.Find("Difficult") == null);
+        Assert.Equal("噩夢模式", Get<_Home_MapMve>("Home").Diff_Text.text);
+        Assert.True(GameObject.Find("Start_Btn") != null);
+    }
+
+    [Fact]
+    public void PickedDifficultyIsSavedAndExOpensAfterAMinute()
+    {
+        Home();
+        _999_Difficult picker = Get<_999_Difficult>("Difficult");
+        picker.Checkthis(2);
+        Assert.True(picker.isLv[1].gameObject.activeSelf);
+        Assert.False(picker.isLv[0].gameObject.activeSelf);
+        picker.isTheLV();
+        Assert.Equal(2, PlayerPrefs.GetInt("DifficultLV"));
+        Assert.True(GameObject.Find("Start_Btn") != null);
+
+        Engine.LoadScene("Home");
+        PlayerPrefs.SetInt("DifficultLV", 0);
+        Wait(3f);
+        Assert.False(Get<_999_Difficult>("Difficult").Ex_Btn.interactable);
+        Wait(59.5f);
+        Assert.True(Get<_999_Difficult>("Difficult").Ex_Btn.interactable);
+    }
+
+    [Fact]
+    public void HomeLoadingEntersSceneOneWithGoldAndFloor()
+    {
+        Home();
+        PlayerPrefs.SetInt("DifficultLV", 1);
+        Get<_Home_MapMve>("Home").Home_Loading();
+        Wait(0.5f);
+        Assert.Equal("Home", Engine.Scene);
+        Wait(1f);
+        Assert.Equal("01", Engine.Scene);
+        GameControl control = Get<GameControl>("GameControl");
+        Assert.Equal("1000", control.Gold_Text.text);
+        Assert.Equal("第 1 層", control.LV_Text.text);
+    }
+}
