@@ -76,6 +76,7 @@ public static class Scenes
         bt.Win_Obj = Make("Win_Obj", root, typeof(isSettlement));
         bt.m_BattelNote = Make("BattelNote", root, typeof(isBattelNote)).GetComponent<isBattelNote>();
         bt.Over_Lv = 30;
+        bt.SpeedBar_Player = Make("SpeedBar_Player", gc, typeof(Image));
         Monsters(bt, prefabs);
 
         // The floating numbers, cloned by _01_ClickSakura.

@@ -15,7 +15,7 @@ namespace StandIn
     {
         public const float FrameTime = 0.02f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        static readonly Dictionary<string, List<MonoBehaviour>> hooked = new Dictionary<string, List<MonoBehaviour>>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Tween> tweens = new List<Tween>();
@@ -41,7 +41,7 @@ namespace StandIn
         {
             foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) Kill(g);
             objects.Clear();
-            behaviours.Clear();
+            hooked.Clear();
             coroutines.Clear();
             invokes.Clear();
             tweens.Clear();
@@ -69,15 +69,15 @@ namespace StandIn
             Time.deltaTime = FrameTime * Time.timeScale;
             now += Time.deltaTime;
             Time.time = (float)now;
-            foreach (MonoBehaviour mb in Live()) if (!mb.started) { mb.started = true; Call(mb, "Start"); }
+            foreach (MonoBehaviour mb in Live("Start")) if (!mb.started) { mb.started = true; Call(mb, "Start"); }
             while (fixedNow + FrameTime <= now + 1e-6)
             {
                 fixedNow += FrameTime;
                 Time.deltaTime = FrameTime;
-                foreach (MonoBehaviour mb in Live()) Call(mb, "FixedUpdate");
+                foreach (MonoBehaviour mb in Live("FixedUpdate")) Call(mb, "FixedUpdate");
                 Time.deltaTime = FrameTime * Time.timeScale;
             }
-            foreach (MonoBehaviour mb in Live()) Call(mb, "Update");
+            foreach (MonoBehaviour mb in Live("Update")) Call(mb, "Update");
             foreach (Invocation inv in invokes.ToArray())
             {
                 if (inv.at > now + 1e-6) continue;
@@ -87,7 +87,7 @@ namespace StandIn
             foreach (Coroutine c in coroutines.ToArray())
                 if (coroutines.Contains(c) && (c.frame < frame && c.until <= now + 1e-6)) Advance(c);
             foreach (Tween t in tweens.ToArray()) t.Update(now);
-            foreach (MonoBehaviour mb in Live()) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in Live("LateUpdate")) Call(mb, "LateUpdate");
             if (loading != null)
             {
                 if (loading.progress < 0.9f) loading.progress += 0.45f;
@@ -98,15 +98,23 @@ namespace StandIn
             Input.down = Input.up = false;
         }
 
-        static List<MonoBehaviour> Live()
+        // The behaviours that declare the given message and are enabled on an active object.
+        static List<MonoBehaviour> Live(string message)
         {
-            return behaviours.Where(mb => mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy).ToList();
+            if (!hooked.TryGetValue(message, out List<MonoBehaviour> list)) return new List<MonoBehaviour>();
+            list.RemoveAll(mb => mb.destroyed || message == "Start" && mb.started);
+            return list.Where(mb => mb.enabled && mb.gameObject.activeInHierarchy).ToList();
         }
 
         // ---------------- lifecycle ----------------
         internal static void Register(MonoBehaviour mb, bool active)
         {
-            behaviours.Add(mb);
+            foreach (string message in new[] { "Start", "FixedUpdate", "Update", "LateUpdate" })
+            {
+                if (Method(mb.GetType(), message, false) == null) continue;
+                if (!hooked.ContainsKey(message)) hooked[message] = new List<MonoBehaviour>();
+                hooked[message].Add(mb);
+            }
             if (active) Wake(mb, true);
         }
 
@@ -217,7 +225,7 @@ namespace StandIn
                 Component n = (Component)Activator.CreateInstance(c.GetType());
                 n.go = copy;
                 copy.components.Add(n);
-                if (n is MonoBehaviour mb) behaviours.Add(mb);
+                if (n is MonoBehaviour mb) Register(mb, false);
                 map[c] = n;
             }
             foreach (Transform child in source.transform.children) CopyTree(child.gameObject, copy.transform, map);
@@ -235,7 +243,7 @@ namespace StandIn
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && Serializable(f.FieldType))
                         yield return f;
         }
 

@@ -48,3 +48,48 @@ public abstract class Play : IDisposable
 
     protected static void Wait(float seconds) { Engine.Run(seconds); }
 }
+
+/// <summary>What a player does in a battle, step by step through the game's own objects.</summary>
+public abstract class Battle : Play
+{
+    protected static _07_BattelControl BT { get { return Get<_07_BattelControl>("GameControl"); } }
+
+    /// <summary>Waits, at most the given seconds, until the condition holds.</summary>
+    protected static bool Until(System.Func<bool> done, float seconds = 60f)
+    {
+        for (int i = 0; i < seconds / Engine.FrameTime; i++)
+        {
+            if (done()) return true;
+            Engine.Step();
+        }
+        return done();
+    }
+
+    /// <summary>Waits for the player's turn menu; false if the battle ended first.</summary>
+    protected static bool Turn()
+    {
+        _07_BattelControl bt = BT;
+        Assert.True(Until(() => bt.Option_1.activeSelf && bt.GameOver || bt.Win_Obj.activeSelf || bt.Lose_Declaration.activeSelf), "no turn came");
+        return !bt.Win_Obj.activeSelf && !bt.Lose_Declaration.activeSelf;
+    }
+
+    /// <summary>Answers the open question by a click on the right or a wrong button.</summary>
+    protected static void Answer(bool right)
+    {
+        _08_Topic topic = BT.Topic;
+        Assert.True(Until(() => topic.isStart, 10f), "no question came");
+        int button = right ? topic.isCode : (topic.isCode + 1) % 2;
+        topic.isTest_Option[button].isBtn.onClick.Invoke();
+    }
+
+    /// <summary>Fights with normal attacks until the battle is over; true for a win.</summary>
+    protected static bool FightToTheEnd()
+    {
+        while (Turn())
+        {
+            BT.Option_1_Select(1);
+            BT.Option_2_Select(0);
+        }
+        return BT.Win_Obj.activeSelf;
+    }
+}
