@@ -60,6 +60,7 @@ public static class Scenes
             party.Player_Hero[i].Number_Player = i + 1;
             party.Player_Hero[i].Name_Player = names[i];
             party.Change_Btn[i] = Make("Change_Btn" + i, party.gameObject, typeof(Button)).GetComponent<Button>();
+            party.Change_Btn[i].interactable = i < 3;
         }
         party.isFight_Hero = party.Old_Player = party.Player_Hero[0];
 

@@ -82,6 +82,21 @@ public abstract class Battle : Play
         topic.isTest_Option[button].isBtn.onClick.Invoke();
     }
 
+    /// <summary>Passes every turn with an elixir on one HP until the party falls.</summary>
+    protected static void Lose()
+    {
+        Assert.True(Until(() =>
+        {
+            if (BT.Option_1.activeSelf && BT.GameOver)
+            {
+                BT.m_Player.HP = 1;
+                BT.Option_1_Select(2);
+                BT.Option_Use_Drink(8);
+            }
+            return BT.Lose_Declaration.activeSelf;
+        }, 120f));
+    }
+
     /// <summary>Fights with normal attacks until the battle is over; true for a win.</summary>
     protected static bool FightToTheEnd()
     {
@@ -91,5 +106,18 @@ public abstract class Battle : Play
             BT.Option_2_Select(0);
         }
         return BT.Win_Obj.activeSelf;
+    }
+}
+
+public static class Rolls
+{
+    /// <summary>A seed whose first Random.Range(min, max) satisfies the wish.</summary>
+    public static int Seed(int min, int max, System.Func<int, bool> wish)
+    {
+        for (int seed = 0; ; seed++)
+        {
+            UnityEngine.Random.InitState(seed);
+            if (wish(UnityEngine.Random.Range(min, max))) return seed;
+        }
     }
 }

@@ -1,0 +1,79 @@
+using System;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Each hero's quiz comes from its own bank, and the button that isCode names is right.</summary>
+public class QuizTests : Battle
+{
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    public void EachHeroAsksFromItsBank(int hero)
+    {
+        Enter(3);
+        PlayerPrefs.SetInt("ADWatch", 35);
+        Get<GameControl>("GameControl").Battel_Go(0);
+        Assert.True(Turn());
+        if (BT.m_Player.isFight_Hero.Number_Player != hero + 1)
+        {
+            BT.Option_1_Select(3);
+            BT.Option_Change(hero);
+            Assert.True(Turn());
+        }
+        BT.m_Monster.HP = 5000;
+        BT.Option_1_Select(1);
+        BT.Option_2_Select(2);
+        _08_Topic topic = BT.Topic;
+        GoJyuOn kana = topic.GetComponent<GoJyuOn>();
+        for (int question = 0; question < 3; question++)
+        {
+            Assert.True(Until(() => topic.isStart, 10f));
+            string right = topic.isTest_Option[topic.isCode].AnsEnter_Text.text;
+            Match shown = Regex.Match(topic.isTest_Topic.text, "<color=#51FFB7FF>(.*?)</color>");
+            switch (hero + 1)
+            {
+                case 4:
+                    int[] rows = { 0, 5, 10, 15, 20, 25, 30, 38, 43 };
+                    Func<string, int> row = k => Array.FindLastIndex(rows, start => start <= Index(kana, k));
+                    Assert.Equal(row(shown.Groups[1].Value), row(right));
+                    Assert.False(topic.isTest_Father[2].activeSelf == false);
+                    break;
+                case 5:
+                    Assert.Equal(Index(kana, shown.Groups[1].Value), Index(kana, right));
+                    Assert.NotEqual(shown.Groups[1].Value, right);
+                    Assert.False(topic.isTest_Father[2].activeSelf);
+                    break;
+                default:
+                    int answer = topic.QuestionBank.isAns;
+                    Assert.Contains(right, new[] { kana.Hiragana[answer], kana.Katakana[answer], kana.Romaji[answer] });
+                    if (hero < 2) Assert.Contains(shown.Groups[1].Value, new[] { kana.Hiragana[answer], kana.Katakana[answer], kana.Romaji[answer] });
+                    break;
+            }
+            topic.isTest_Option[topic.isCode].isBtn.onClick.Invoke();
+        }
+        Assert.Equal(3, topic.Scoreboard.Correct_Answer);
+    }
+
+    static int Index(GoJyuOn kana, string k)
+    {
+        int i = Array.IndexOf(kana.Hiragana, k);
+        return i >= 0 ? i : Array.IndexOf(kana.Katakana, k);
+    }
+
+    [Fact]
+    public void KanaTablesLineUp()
+    {
+        Enter();
+        GoJyuOn kana = BT.Topic.GetComponent<GoJyuOn>();
+        Assert.Equal(104, kana.Hiragana.Length);
+        Assert.Equal(104, kana.Katakana.Length);
+        Assert.Equal(104, kana.Romaji.Length);
+        Assert.Equal(new[] { "か", "カ", "ka" }, new[] { kana.Hiragana[5], kana.Katakana[5], kana.Romaji[5] });
+        Assert.Equal(new[] { "ん", "が", "きゃ", "ぴょ" }, new[] { kana.Hiragana[45], kana.Hiragana[46], kana.Hiragana[71], kana.Hiragana[103] });
+        Assert.Equal(104, new System.Collections.Generic.HashSet<string>(kana.Romaji).Count);
+    }
+}
