@@ -1,3 +1,4 @@
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -39,6 +40,8 @@ public class BattleTests : Battle
         Assert.Equal(1, board.Wrong_Answer);
         int hp = BT.m_Monster.HP;
         Assert.True(Until(() => BT.m_Monster.HP < hp, 10f));
+        Transform numbers = BT.GameControl.HP_Pool.HP_pool.transform;
+        Assert.Contains(numbers.Cast<Transform>(), n => n.gameObject.activeSelf && n.GetComponent<_02_Sakura>().HPText.text.StartsWith("-"));
         string monster = BT.m_Monster.Name_Monster;
         Assert.True(Until(() =>
         {

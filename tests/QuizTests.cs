@@ -40,7 +40,7 @@ public class QuizTests : Battle
                     int[] rows = { 0, 5, 10, 15, 20, 25, 30, 38, 43 };
                     Func<string, int> row = k => Array.FindLastIndex(rows, start => start <= Index(kana, k));
                     Assert.Equal(row(shown.Groups[1].Value), row(right));
-                    Assert.False(topic.isTest_Father[2].activeSelf == false);
+                    Assert.True(topic.isTest_Father[2].activeSelf);
                     break;
                 case 5:
                     Assert.Equal(Index(kana, shown.Groups[1].Value), Index(kana, right));
