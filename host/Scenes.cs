@@ -254,10 +254,11 @@ public static class Scenes
         GameObject shop = control.isPage[5] = Make("Shop_Page", root, typeof(Purchaser));
         GameObject list = Make("Shop_List", shop, typeof(ChildChange));
         ChildChange change = list.GetComponent<ChildChange>();
-        change.m_VIP = Make("forestvip", list);
-        change.m_Donate_30 = Make("forest30", list);
-        change.m_Donate_120 = Make("forest120", list);
-        change.m_Donate_300 = Make("forest300", list);
+        change.m_VIP = Make("forestvip", list, typeof(Button));
+        change.m_Donate_30 = Make("forest30", list, typeof(Button));
+        change.m_Donate_120 = Make("forest120", list, typeof(Button));
+        change.m_Donate_300 = Make("forest300", list, typeof(Button));
+        change.BuyBtn = new[] { change.m_VIP, change.m_Donate_30, change.m_Donate_120, change.m_Donate_300 }.Select(item => item.GetComponent<Button>()).ToArray();
         shop.GetComponent<Purchaser>().Buy_Obj = list;
         control.GoToFB = Make("GameIAP", root, typeof(_100_GameIAP)).GetComponent<_100_GameIAP>();
 

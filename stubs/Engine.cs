@@ -82,7 +82,8 @@ namespace StandIn
             {
                 if (inv.at > now + 1e-6) continue;
                 if (inv.repeat > 0) inv.at += inv.repeat; else invokes.Remove(inv);
-                if (!inv.owner.destroyed) Guard(() => Method(inv.owner.GetType(), inv.method).Invoke(inv.owner, null));
+                if (inv.owner == null) inv.action();
+                else if (!inv.owner.destroyed) Guard(() => Method(inv.owner.GetType(), inv.method).Invoke(inv.owner, null));
             }
             foreach (Coroutine c in coroutines.ToArray())
                 if (coroutines.Contains(c) && (c.frame < frame && c.until <= now + 1e-6)) Advance(c);
@@ -194,6 +195,12 @@ namespace StandIn
         {
             Method(owner.GetType(), method);
             invokes.Add(new Invocation { owner = owner, method = method, at = now + time, repeat = repeat });
+        }
+
+        /// <summary>Runs a stand-in's own action after the given seconds of game time.</summary>
+        internal static void Later(float seconds, Action action)
+        {
+            invokes.Add(new Invocation { action = action, at = now + seconds });
         }
 
         // ---------------- Instantiate and Destroy ----------------
@@ -332,6 +339,7 @@ namespace StandIn
             QuitRequested = false;
             loading = null;
             GoogleMobileAds.Api.RewardBasedVideoAd.instance = null;
+            GoogleMobileAds.Api.BannerView.showing = GoogleMobileAds.Api.InterstitialAd.shows = 0;
             UnityEngine.Purchasing.UnityPurchasing.Store = null;
         }
 
@@ -363,6 +371,7 @@ namespace StandIn
         {
             public MonoBehaviour owner;
             public string method;
+            public Action action;
             public double at;
             public float repeat;
         }

@@ -1,5 +1,6 @@
 // Stand-in for the AdMob plug-in (GoogleMobileAds.Api, the legacy v3 API). No ad service is
-// reached: every ad loads at once and says so, and a rewarded video that is shown plays through.
+// reached: every ad loads and says so (a rewarded video a second later, as a network would take),
+// and a rewarded video that is shown plays through.
 using System;
 using UnityEngine;
 
@@ -75,8 +76,12 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            StandIn.Engine.Later(1f, () =>
+            {
+                if (loaded || this != instance) return;
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
         }
         public bool IsLoaded() { return loaded; }
 

@@ -15,6 +15,9 @@ public abstract class Play : IDisposable
     {
         Engine.Reset();
         Scenes.Register();
+        // A fresh launch: the shop's static store references start empty.
+        foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            typeof(Purchaser).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         UnityEngine.Random.InitState(1);
     }
 
