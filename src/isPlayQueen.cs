@@ -215,8 +215,7 @@ public class isPlayQueen : MonoBehaviour
     public void Over_Trun(float x)
     {
         BattelControl.Speed_Effectiveness.text = Mathf.CeilToInt(x * 100) + "%";
-        // The first isPlayerSpeed argument is 2 here, where the archer passes 3.
-        Me.Speed = Mathf.CeilToInt(Me.Value_Computer.isPlayerSpeed(2, Me.Agi) * x);
+        Me.Speed = Mathf.CeilToInt(Me.Value_Computer.isPlayerSpeed(4, Me.Agi) * x);
 
         //回合數歸零
         BattelControl.Player_Turn = 0;

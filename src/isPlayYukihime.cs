@@ -263,8 +263,7 @@ public class isPlayYukihime : MonoBehaviour
     public void Over_Trun(float x)
     {
         BattelControl.Speed_Effectiveness.text = Mathf.CeilToInt(x * 100) + "%";
-        // The first isPlayerSpeed argument is 2, the same as for the queen.
-        Me.Speed = Mathf.CeilToInt(Me.Value_Computer.isPlayerSpeed(2, Me.Agi) * x);
+        Me.Speed = Mathf.CeilToInt(Me.Value_Computer.isPlayerSpeed(5, Me.Agi) * x);
 
         //回合數歸零
         BattelControl.Player_Turn = 0;

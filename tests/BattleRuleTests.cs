@@ -330,3 +330,23 @@ public class BattleRuleTests : Battle
         Assert.Equal(new[] { "freeze", "poison", "silence", "stun", "swap" }, new SortedSet<string>(seen));
     }
 }
+
+public class HeroSpeedTests : Battle
+{
+    [Theory]
+    [InlineData(3)]
+    [InlineData(4)]
+    public void HeroKeepsItsOwnSpeedAfterItsTurn(int hero)
+    {
+        Enter();
+        PlayerPrefs.SetInt("ADWatch", 35);
+        Get<GameControl>("GameControl").Battel_Go(0);
+        Assert.True(Turn());
+        BT.Option_1_Select(3);
+        BT.Option_Change(hero);
+        Assert.True(Turn());
+        Player fighter = BT.m_Player.isFight_Hero;
+        float factor = int.Parse(BT.Speed_Effectiveness.text.TrimEnd('%')) / 100f;
+        Assert.Equal(Mathf.CeilToInt(fighter.Value_Computer.isPlayerSpeed(hero + 1, fighter.Agi) * factor), fighter.Speed);
+    }
+}
