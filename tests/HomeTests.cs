@@ -13,6 +13,9 @@ public class HomeTests : Play
         Assert.Equal(1, PlayerPrefs.GetInt("FristPlay"));
         Assert.True(GameObject.Find("Difficult") != null);
         Assert.True(GameObject.Find("Start_Btn") == null);
+        SpriteRenderer[] maps = Get<_Home_MapMve>("Home").m_Man;
+        Assert.Equal(1, System.Array.FindAll(maps, m => m.color.a == 1f).Length);
+        Assert.Equal(3, System.Array.FindAll(maps, m => m.color.a == 0f).Length);
 
         PlayerPrefs.SetInt("Gold", 5);
         PlayerPrefs.SetInt("DifficultLV", 3);
@@ -48,9 +51,13 @@ public class HomeTests : Play
     {
         Home();
         PlayerPrefs.SetInt("DifficultLV", 1);
-        Get<_Home_MapMve>("Home").Home_Loading();
-        Wait(0.5f);
+        _Home_MapMve home = Get<_Home_MapMve>("Home");
+        home.Home_Loading();
+        Wait(0.52f);
         Assert.Equal("Home", Engine.Scene);
+        Assert.True(home.Loading_Obj.activeSelf);
+        Assert.StartsWith("Loading", home.Loading_Text.text);
+        Assert.True(home.Loading_img.fillAmount > 0.1f);
         Wait(1f);
         Assert.Equal("01", Engine.Scene);
         GameControl control = Get<GameControl>("GameControl");
