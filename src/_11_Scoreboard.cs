@@ -20,7 +20,7 @@ public class _11_Scoreboard : MonoBehaviour
     //技能的基本集氣值
     public void ReScore(int p)
     {
-        New_Atk = Mathf.Min(p, 200); //最高集氣值 = ２００
+        New_Atk = p;
     }
 
     //開場進場
@@ -29,9 +29,9 @@ public class _11_Scoreboard : MonoBehaviour
         MusicControl.SEPlay("Touch2");
     }
 
-    //答對加成、答錯扣除，集氣值介於 0 ~ 200
+    //答對加成、答錯扣除，集氣值不會低於 0
     public void Bounce_Atk(int bonus)
     {
-        New_Atk = Mathf.Max(0, Mathf.Min(New_Atk + bonus, 200));
+        New_Atk = Mathf.Max(0, New_Atk + bonus);
     }
 }
