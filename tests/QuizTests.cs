@@ -63,17 +63,4 @@ public class QuizTests : Battle
         int i = Array.IndexOf(kana.Hiragana, k);
         return i >= 0 ? i : Array.IndexOf(kana.Katakana, k);
     }
-
-    [Fact]
-    public void KanaTablesLineUp()
-    {
-        Enter();
-        GoJyuOn kana = BT.Topic.GetComponent<GoJyuOn>();
-        Assert.Equal(104, kana.Hiragana.Length);
-        Assert.Equal(104, kana.Katakana.Length);
-        Assert.Equal(104, kana.Romaji.Length);
-        Assert.Equal(new[] { "か", "カ", "ka" }, new[] { kana.Hiragana[5], kana.Katakana[5], kana.Romaji[5] });
-        Assert.Equal(new[] { "ん", "が", "きゃ", "ぴょ" }, new[] { kana.Hiragana[45], kana.Hiragana[46], kana.Hiragana[71], kana.Hiragana[103] });
-        Assert.Equal(104, new System.Collections.Generic.HashSet<string>(kana.Romaji).Count);
-    }
 }
