@@ -143,20 +143,13 @@ public static class Scenes
         {
             if (bosses[n - 101] == null) continue;
             Type type = game.GetTypes().First(t => t.Name.StartsWith("_" + n + "_"));
-            Monster boss = Monster(prefabs, n, type, bosses[n - 101], 0, 0);
-            boss.isMVP = true;
+            Monster boss = Monster(prefabs, n, type, bosses[n - 101], 0, 0, true);
             boss.isMainBoss = n == 110 ? 1 : n == 120 ? 2 : n > 130 ? 3 : 0;
-            boss.HP_Value = 200;
-            boss.STR_Value = 12;
-            boss.DEF_Value = 6;
-            boss.HP_Lv = 40f;
-            boss.Str_Lv = 2f;
-            boss.Def_Lv = 1f;
             Engine.Resources["Boss/" + n] = boss.gameObject;
         }
     }
 
-    static Monster Monster(GameObject prefabs, int number, Type type, string name, int appear, int noAppear)
+    static Monster Monster(GameObject prefabs, int number, Type type, string name, int appear, int noAppear, bool boss = false)
     {
         GameObject go = Make(type.Name, prefabs, typeof(Monster), type, typeof(_05_Treasure), typeof(Animator));
         Make("DamegeSE", go);
@@ -165,14 +158,15 @@ public static class Scenes
         m.Name_Monster = name;
         m.m_Appear = appear;
         m.m_NoAppear = noAppear;
-        m.HP_Value = 50;
-        m.STR_Value = 8;
-        m.DEF_Value = 4;
+        m.isMVP = boss;
+        m.HP_Value = boss ? 200 : 50;
+        m.STR_Value = boss ? 12 : 8;
+        m.DEF_Value = boss ? 6 : 4;
         m.AGI_Value = 8;
         m.LUK_Value = 4;
-        m.HP_Lv = 12f;
-        m.Str_Lv = 1.2f;
-        m.Def_Lv = 0.6f;
+        m.HP_Lv = boss ? 40f : 12f;
+        m.Str_Lv = boss ? 2f : 1.2f;
+        m.Def_Lv = boss ? 1f : 0.6f;
         m.Agi_Lv = 0.2f;
         m.Luk_Lv = 0.3f;
         _05_Treasure loot = go.GetComponent<_05_Treasure>();
