@@ -322,8 +322,8 @@ namespace StandIn
         public static void SetMouse(float x, float y, bool? down)
         {
             Input.mousePosition = new Vector3(x, y, 0);
-            if (down == true) { Input.down = true; Input.held = true; }
-            if (down == false) { Input.up = true; Input.held = false; }
+            if (down == true) Input.down = true;
+            if (down == false) Input.up = true;
         }
 
         /// <summary>Starts afresh: no scene, time at 0, empty prefs and resources.</summary>
