@@ -3,7 +3,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using StandIn;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -39,12 +38,9 @@ public static class Program
         switch (w[0])
         {
             case "click" when w.Length == 2:
-                Button button = Find(w[1]).GetComponent<Button>();
-                if (button == null || !button.interactable) return w[1] + " cannot be clicked";
-                button.onClick.Invoke();
-                return "ok";
+                return Press(Find(w[1]).GetComponent<Button>(), w[1]);
             case "click":
-                return Click(Find(w[1]), w[2], w.Length > 3 ? w[3] : null);
+                return Click(w[1], w[2], w.Length > 3 ? w[3] : null);
             case "press":
             case "release":
                 foreach (Component c in Engine.ComponentsOf(Find(w[1])))
@@ -74,19 +70,22 @@ public static class Program
         return GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
     }
 
-    static string Click(GameObject target, string method, string arg)
+    /// <summary>A button reaches its listeners only while it is active in the hierarchy and interactable.</summary>
+    static string Press(Button button, string name)
     {
-        // The shop's purchases go through the store, which answers unpaid here.
-        if (method == "BuyNonConsumable") return "the store answers unpaid";
-        foreach (Component c in Engine.ComponentsOf(target))
-        {
-            MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-            if (m == null) continue;
-            object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-            m.Invoke(c, args);
-            return "ok";
-        }
-        return target.name + " has no " + method;
+        if (button == null || !button.gameObject.activeInHierarchy || !button.interactable) return name + " cannot be clicked";
+        button.onClick.Invoke();
+        return "ok";
+    }
+
+    /// <summary>A handler is reached only through a button that the scene wired to it with that argument.</summary>
+    static string Click(string target, string method, string arg)
+    {
+        Scenes.Call[] calls = Scenes.Calls.Where(c => c.Target.name == target && c.Method == method
+            && string.Equals(c.Arg == null ? null : Convert.ToString(c.Arg, CultureInfo.InvariantCulture), arg, StringComparison.OrdinalIgnoreCase)).ToArray();
+        if (calls.Length == 0) return "no button carries " + target + " " + method + (arg == null ? "" : " " + arg);
+        Scenes.Call call = calls.FirstOrDefault(c => c.Button.gameObject.activeInHierarchy && c.Button.interactable) ?? calls[0];
+        return Press(call.Button, call.Button.name);
     }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -100,6 +99,7 @@ public static class Program
             if (c is Text t && t.text != "") line += " text=\"" + t.text.Replace("\n", "\\n") + "\"";
             if (c is Image i) line += " fill=" + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture);
             if (c is Button b) line += " interactable=" + b.interactable;
+            if (c is AudioSource a && a.played != null) line += " played=" + a.played.name;
         }
         for (int k = 0; k < g.transform.childCount; k++) line += "\n" + Show(g.transform.GetChild(k).gameObject, indent + "  ");
         return line;

@@ -7,10 +7,23 @@ using System.Linq;
 using System.Reflection;
 using StandIn;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
 public static class Scenes
 {
+    /// <summary>A button's persistent call, as a scene file holds it: the handler's component, name and argument.</summary>
+    public class Call
+    {
+        public Button Button;
+        public Component Target;
+        public string Method;
+        public object Arg;
+    }
+
+    /// <summary>The persistent calls of the current scene's buttons.</summary>
+    public static readonly List<Call> Calls = new List<Call>();
+
     public static void Register()
     {
         Engine.RegisterScene("Home", Home);
@@ -27,6 +40,11 @@ public static class Scenes
         home.GetComponent<_Home_MapMve>().Diff_Obj = difficult.gameObject;
         Fill(root);
         _Home_MapMve map = home.GetComponent<_Home_MapMve>();
+        Wire(Make("Easy_Btn", difficult.gameObject), difficult, "Checkthis", 1);
+        Wire(Make("Hard_Btn", difficult.gameObject), difficult, "Checkthis", 2);
+        Wire(difficult.Ex_Btn.gameObject, difficult, "Checkthis", 3);
+        Wire(difficult.CheckOver, difficult, "isTheLV");
+        Wire(map.Start_Btn, map, "Home_Loading");
         foreach (GameObject hidden in new[] { map.New_Ver, map.Start_Btn, map.Loading_Obj, map.ThankObj, difficult.gameObject, difficult.CheckOver })
             hidden.SetActive(false);
         root.SetActive(true);
@@ -52,6 +70,7 @@ public static class Scenes
         string[] names = { "亞莉亞", "萊諾", "夏佐", "女王蜂", "舞雪姬" };
         party.Player_Hero = new Player[5];
         party.Change_Btn = new Button[5];
+        bt.Option_4 = Make("Option_4", root);
         for (int i = 0; i < 5; i++)
         {
             GameObject hero = Make("Hero" + (i + 1), party.gameObject, typeof(Player), classes[i], typeof(Animator));
@@ -59,7 +78,7 @@ public static class Scenes
             party.Player_Hero[i] = hero.GetComponent<Player>();
             party.Player_Hero[i].Number_Player = i + 1;
             party.Player_Hero[i].Name_Player = names[i];
-            party.Change_Btn[i] = Make("Change_Btn" + i, party.gameObject, typeof(Button)).GetComponent<Button>();
+            party.Change_Btn[i] = Wire(Make("Change_Btn" + i, bt.Option_4), bt, "Option_Change", i);
             party.Change_Btn[i].interactable = i < 3;
         }
         party.isFight_Hero = party.Old_Player = party.Player_Hero[0];
@@ -67,10 +86,12 @@ public static class Scenes
         // The quiz: the topic with its scoreboard, banks and kana tables, and three answer buttons.
         GameObject topic = Make("Topic", root, typeof(_08_Topic), typeof(_11_Scoreboard), typeof(_10_QuestionBank),
             typeof(_10_QuestionBank2), typeof(_10_QuestionBank3), typeof(GoJyuOn), typeof(Animator));
+        _08_Topic quiz = topic.GetComponent<_08_Topic>();
         for (int i = 0; i < 3; i++)
         {
-            _09_AnsEnter answer = Make("Answer" + i, topic, typeof(_09_AnsEnter), typeof(Button)).GetComponent<_09_AnsEnter>();
-            topic.GetComponent<_08_Topic>().isTest_Option[i] = answer;
+            quiz.isTest_Father[i] = Make("isTest_Father" + i, topic);
+            _09_AnsEnter answer = Make("Answer" + i, quiz.isTest_Father[i], typeof(_09_AnsEnter), typeof(Button)).GetComponent<_09_AnsEnter>();
+            quiz.isTest_Option[i] = answer;
             answer.AnsEnter_Text = Make("Text", answer.gameObject, typeof(Text)).GetComponent<Text>();
         }
         bt.Option_2 = Make("Option_2", root, typeof(isSkill_Selection));
@@ -79,6 +100,9 @@ public static class Scenes
         bt.Over_Lv = 30;
         bt.SpeedBar_Player = Make("SpeedBar_Player", gc, typeof(Image));
         Monsters(bt, prefabs);
+        // The kana sounds of the archer's listening questions: blank clips named by their path.
+        for (int n = 1; n <= topic.GetComponent<GoJyuOn>().Romaji.Length; n++)
+            Engine.Resources["Meow/GoJyuOn/" + n] = new AudioClip { name = "Meow/GoJyuOn/" + n };
 
         // The floating numbers, cloned by _01_ClickSakura.
         _01_ClickSakura pool = gc.GetComponent<_01_ClickSakura>();
@@ -88,17 +112,66 @@ public static class Scenes
         pool.PoisonHP = Number(prefabs, "PoisonHP", false);
 
         Pages(root, control, prefabs);
-        Make("Admob", root, typeof(AdmobGet), typeof(AdmobBar), typeof(AdmobInterstitial));
+        AdmobGet admob = Make("Admob", root, typeof(AdmobGet), typeof(AdmobBar), typeof(AdmobInterstitial)).GetComponent<AdmobGet>();
         Make("FristTeacher", root, typeof(_100_FristTeacher));
-        Make("Test_Log", root, typeof(_999_Test_Log));
-        Make("RestorePurchases", root, typeof(RestorePurchases));
+        _999_Test_Log testLog = Make("Test_Log", root, typeof(_999_Test_Log)).GetComponent<_999_Test_Log>();
+        Wire(Make("Test_New_Btn", testLog.gameObject), testLog, "Test_New");
         Visuals(root);
 
         Fill(root);
+        Buttons(root, control, bt, admob);
         foreach (GameObject hidden in new[] { topic, bt.Option_1, bt.Option_2, bt.Option_3, bt.Option_4, bt.Win_Obj, bt.Lose_Declaration,
-            control.isSystem, control.Interpretation_Black, control.Commentary_windows, control.Bag_Open, control.GoToFB.gameObject })
+            control.isSystem, control.Interpretation_Black, control.Commentary_windows, control.Bag_Open, control.GoToFB.gameObject,
+            control.isPage[1].GetComponent<isJapan_Evolution>().R_Katakana })
             hidden.SetActive(false);
         root.SetActive(true);
+    }
+
+    /// <summary>The buttons on objects that the generic pass made, each wired to its handler.</summary>
+    static void Buttons(GameObject root, GameControl control, _07_BattelControl bt, AdmobGet admob)
+    {
+        Wire(Make("Battel_Monster", bt.Option_Way), control, "Battel_Go", 0);
+        Wire(Make("Battel_Practice", bt.Option_Way), control, "Battel_Go", 2);
+        Wire(control.m_StarLv.BossBtn_SE, control, "Battel_Go", 1);
+        Wire(admob.ManaBtn.gameObject, admob, "UserOptToWatchAd", true);
+
+        // The turn menu, the attack and skills, the items and the way back.
+        string[] menu = { "Option_1_Skill", "Option_1_Item", "Option_1_Change", "Option_1_Escape" };
+        for (int i = 0; i < menu.Length; i++) Wire(Make(menu[i], bt.Option_1), bt, "Option_1_Select", i + 1);
+        Wire(Make("Attack_Btn", bt.Option_2), bt, "Option_2_Select", 0);
+        isSkill_Selection skills = bt.Option_2.GetComponent<isSkill_Selection>();
+        for (int i = 0; i < 3; i++) Wire(skills.Skill_Btn[i].gameObject, bt, "Option_2_Select", i + 1);
+        foreach (int item in new[] { 4, 5, 6, 8, 9, 10, 11 }) Wire(Make("Drink_" + item, bt.Option_3), bt, "Option_Use_Drink", item);
+        foreach (GameObject option in new[] { bt.Option_2, bt.Option_3, bt.Option_4 }) Wire(Make(option.name + "_Back", option), bt, "Re_Option");
+
+        // The end of a battle: the settlement's video offer and way back, and the defeat's.
+        isSettlement settlement = bt.Win_Obj.GetComponent<isSettlement>();
+        Wire(settlement.AD_Obj, admob, "UserOptToWatchAd", false);
+        Wire(settlement.Re_Obj, bt, "Exit_Battel", true);
+        Wire(Make("Lose_Exit", bt.Lose_Declaration), bt, "Exit_Battel", false);
+
+        // The system page in the top right: links, guide books and quit.
+        Wire(Make("System_Open", root), control, "isSystem_Page", true);
+        Wire(Make("System_Close", control.isSystem), control, "isSystem_Page", false);
+        Wire(Make("FB_Btn", control.isSystem), control, "Goto_FB");
+        Wire(Make("IG_Btn", control.isSystem), control, "Goto_IG");
+        for (int i = 0; i < 3; i++) Wire(Make("Book_Btn" + i, control.isSystem), control, "Goto_Teacher_Book", i);
+        Wire(Make("Quit_Btn", control.isSystem), bt, "Exit");
+
+        Wire(Make("Commentary_Close", control.Commentary_windows), control, "notCommentary");
+        Wire(Make("Thanks_Close", control.GoToFB.gameObject), control.GoToFB, "ClosePage");
+        Wire(Make("Note_Open", root), bt.m_BattelNote, "Open_Close", true);
+        Wire(Make("Note_Close", bt.m_BattelNote.gameObject), bt.m_BattelNote, "Open_Close", false);
+
+        isValue_Page stats = control.isPage[2].GetComponent<isValue_Page>();
+        Wire(Make("Value_Prev", stats.gameObject), stats, "Exchange", -1);
+        Wire(Make("Value_Next", stats.gameObject), stats, "Exchange", 1);
+        Wire(Make("Introduction_Btn", stats.gameObject), stats, "IntroductionHero");
+        for (int i = 0; i < 4; i++)
+        {
+            Wire(stats.AddBtn[i].gameObject, stats, "UpgradeAbility", i + 1);
+            Wire(stats.Skill_img[i].gameObject, stats, "Display_Value", i);
+        }
     }
 
     static void Monsters(_07_BattelControl bt, GameObject prefabs)
@@ -195,7 +268,7 @@ public static class Scenes
         control.isPage = new GameObject[6];
         control.isPage_Btn = new Button[6];
         for (int i = 0; i < 6; i++)
-            control.isPage_Btn[i] = Make("Page_Btn" + i, menu, typeof(Button)).GetComponent<Button>();
+            control.isPage_Btn[i] = Wire(Make("Page_Btn" + i, menu), control, "Pagebtn", i);
 
         // Page 0: the map with its stars and the mana.
         GameObject map = control.isPage[0] = Make("Map_Page", root);
@@ -205,6 +278,8 @@ public static class Scenes
 
         // Page 1: the kana pad, its reference sheets and the locks on what is not open yet.
         GameObject kana = control.isPage[1] = Make("Draw", root, typeof(_14_Draw), typeof(isJapan_Evolution));
+        Wire(Make("Pad_Clear", kana), kana.GetComponent<_14_Draw>(), "ClearAllPencils");
+        Wire(Make("Pad_Change", kana), kana.GetComponent<_14_Draw>(), "ChangeText");
         GameObject pencil = Make("Pencil", prefabs);
         typeof(_14_Draw).GetField("Pencil", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(kana.GetComponent<_14_Draw>(), pencil);
         int[][] locks = { new[] { 5, 3 }, new[] { 11, 7 }, new[] { 19, 10 }, new[] { 25, 15 } };
@@ -225,10 +300,10 @@ public static class Scenes
         for (int i = 0; i < 8; i++)
         {
             GameObject row = Make("Talent" + (i + 1), success, typeof(isSuccess_Achievement));
-            Make("Icon", row, typeof(Button));
+            Make("Talent" + (i + 1) + "_Icon", row, typeof(Button));
             Make("Text", row, typeof(Text));
-            Make("Upgrade_Btn", row, typeof(Button));
             isSuccess_Achievement talent = row.GetComponent<isSuccess_Achievement>();
+            talent.Upgrade_Btn = Wire(Make("Talent" + (i + 1) + "_Upgrade", row), success.GetComponent<isSuccess_Page>(), "isUpgrade", i + 1);
             talent.Add = adds[i];
             talent.Inner_text = new[] { "等級 ", "效果 +", "%" };
         }
@@ -241,8 +316,10 @@ public static class Scenes
             bagPage.Prop[i] = Make("Prop_" + (i + 1), bag, typeof(isBag_Prop)).GetComponent<isBag_Prop>();
             Make("Icon", bagPage.Prop[i].gameObject, typeof(Image));
             Make("Quantity", bagPage.Prop[i].gameObject, typeof(Text));
+            Wire(bagPage.Prop[i].gameObject, bagPage, "Display_Value", i + 1);
         }
-        bagPage.Bag_Open = control.Bag_Open = Make("Bag_Open", root, typeof(Button));
+        bagPage.Bag_Open = control.Bag_Open = Make("Bag_Open", root);
+        Wire(bagPage.Bag_Open, bagPage, "Open_Bag");
 
         // Page 5: the shop, whose list puts what is owned last.
         GameObject shop = control.isPage[5] = Make("Shop_Page", root, typeof(Purchaser));
@@ -253,7 +330,14 @@ public static class Scenes
         change.m_Donate_120 = Make("forest120", list, typeof(Button));
         change.m_Donate_300 = Make("forest300", list, typeof(Button));
         change.BuyBtn = new[] { change.m_VIP, change.m_Donate_30, change.m_Donate_120, change.m_Donate_300 }.Select(item => item.GetComponent<Button>()).ToArray();
+        // A buy button asks the store for the product; the grant waits until the store reports a purchase.
+        foreach (Button buy in change.BuyBtn)
+        {
+            string id = buy.name;
+            buy.onClick.AddListener(() => UnityPurchasing.Store.InitiatePurchase(id));
+        }
         shop.GetComponent<Purchaser>().Buy_Obj = list;
+        Wire(Make("RestorePurchases", shop, typeof(RestorePurchases)), shop.GetComponent<Purchaser>(), "RestorePurchases");
         control.GoToFB = Make("GameIAP", root, typeof(_100_GameIAP)).GetComponent<_100_GameIAP>();
 
         for (int i = 1; i < 6; i++) control.isPage[i].SetActive(false);
@@ -263,8 +347,12 @@ public static class Scenes
         control.Teacher_Book = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            control.Teacher_Book[i] = Make(books[i].Name, root, books[i]);
-            control.Teacher_Book[i].SetActive(false);
+            GameObject book = control.Teacher_Book[i] = Make(books[i].Name, root, books[i]);
+            Component guide = book.GetComponent(books[i]);
+            books[i].GetField("NNN").SetValue(guide, Wire(Make(books[i].Name + "_NNN", book), guide, "ReBook", 1));
+            books[i].GetField("PPP").SetValue(guide, Wire(Make(books[i].Name + "_PPP", book), guide, "ReBook", -1));
+            Wire(Make(books[i].Name + "_Close", book), guide, "ClosePage");
+            book.SetActive(false);
         }
         control.m_Article = new[] { Make("Article_Title", root, typeof(Text)).GetComponent<Text>(), Make("Article_Text", root, typeof(Text)).GetComponent<Text>() };
 
@@ -292,6 +380,7 @@ public static class Scenes
     // ---------------- helpers ----------------
     static GameObject Root(string name)
     {
+        Calls.Clear();
         GameObject root = new GameObject("Scene " + name);
         root.SetActive(false);
         return root;
@@ -309,6 +398,16 @@ public static class Scenes
         go.transform.SetParent(parent.transform);
         foreach (Type t in components) go.AddComponent(t);
         return go;
+    }
+
+    /// <summary>Gives the object a button whose click calls the target's handler with the argument.</summary>
+    static Button Wire(GameObject go, Component target, string method, object arg = null)
+    {
+        Button button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+        MethodInfo handler = target.GetType().GetMethod(method, arg == null ? Type.EmptyTypes : new[] { arg.GetType() });
+        button.onClick.AddListener(() => handler.Invoke(target, arg == null ? null : new[] { arg }));
+        Calls.Add(new Call { Button = button, Target = target, Method = method, Arg = arg });
+        return button;
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing, the IStoreListener API). No store is reached:
-// set-up succeeds, nothing is ever bought unless a test's own call reports a purchase, and the
-// Apple restore answers false.
+// set-up succeeds, a purchase asked for is answered unpaid, nothing is ever bought unless a test's
+// own call reports a purchase, and the Apple restore answers false.
 using System;
 using System.Collections.Generic;
 
@@ -17,7 +17,7 @@ namespace UnityEngine.Purchasing
     public enum ProductType { NonConsumable }
     public enum PurchaseProcessingResult { Complete }
     public enum InitializationFailureReason { PurchasingUnavailable }
-    public enum PurchaseFailureReason { UserCancelled }
+    public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
 
     public class ProductDefinition
     {
@@ -52,7 +52,7 @@ namespace UnityEngine.Purchasing
     public interface IStoreExtension { }
     public interface IAppleExtensions : IStoreExtension { void RestoreTransactions(Action<bool> callback); }
     public interface IExtensionProvider { T GetExtension<T>() where T : IStoreExtension; }
-    public interface IStoreController { }
+    public interface IStoreController { void InitiatePurchase(string productId); }
 
     public interface IStoreListener
     {
@@ -81,6 +81,14 @@ namespace UnityEngine.Purchasing
 
         public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
         public void RestoreTransactions(Action<bool> callback) { callback(false); }
+
+        // Nothing is paid here: a product the store holds is declined, any other is unavailable.
+        public void InitiatePurchase(string productId)
+        {
+            ProductDefinition definition = products.Find(p => p.id == productId);
+            listener.OnPurchaseFailed(new Product(definition ?? new ProductDefinition(productId)),
+                definition == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined);
+        }
 
         internal PurchaseProcessingResult ReportPurchase(string id)
         {

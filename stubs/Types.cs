@@ -148,11 +148,12 @@ namespace UnityEngine
         [SerializeField] internal AudioClip m_Clip;
         internal bool playing;
         internal int oneShots;
+        internal AudioClip played;
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Math.Clamp(value, 0f, 1f); } }
-        public void Play() { playing = true; }
+        public void Play() { playing = true; played = m_Clip; }
         public void Pause() { playing = false; }
-        public void PlayOneShot(AudioClip clip) { oneShots++; }
+        public void PlayOneShot(AudioClip clip) { oneShots++; played = clip; }
     }
 
     public class Animator : Behaviour

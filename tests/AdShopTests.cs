@@ -18,13 +18,12 @@ public class AdShopTests : Battle
         AdmobGet ad = Get<AdmobGet>("Admob");
         Assert.True(ad.ManaBtn.interactable);
         Assert.Equal(0, Control.ManaTime.m_Mana);
-        ad.UserOptToWatchAd(true);
+        Click("ManaBtn");
         Assert.Equal(200, Control.ManaTime.m_Mana);
         Assert.Equal(1, PlayerPrefs.GetInt("ADWatch"));
         Assert.Equal("1", Control.ADWatch_Text.text);
         Assert.Equal(1 / 35f, Control.ADWatch_Cold.fillAmount, 4);
-        Assert.False(ad.ManaBtn.interactable);
-        ad.UserOptToWatchAd(true);
+        Assert.Equal("ManaBtn cannot be clicked", Program.Command(new[] { "click", "Admob", "UserOptToWatchAd", "true" }));
         Assert.Equal(1, PlayerPrefs.GetInt("ADWatch"));
         Wait(1.1f);
         Assert.True(ad.ManaBtn.interactable);
@@ -34,7 +33,7 @@ public class AdShopTests : Battle
     public void RewardedVideoAfterAWinDoublesTheLoot()
     {
         Enter();
-        Control.Battel_Go(0);
+        Click("Battel_Monster");
         Assert.True(Turn());
         BT.m_Monster.HP = 1;
         Assert.True(FightToTheEnd());
@@ -42,7 +41,7 @@ public class AdShopTests : Battle
         Assert.True(Until(() => settlement.AD_Obj.activeSelf, 20f));
         int gold = PlayerPrefs.GetInt("Gold");
         int first = settlement.BattelControl.m_Monster.Treasure.First_Gold;
-        Get<AdmobGet>("Admob").UserOptToWatchAd(false);
+        Click("AD_Obj");
         Wait(2f);
         Assert.Equal("金幣 " + first * 2 + " 枚 (2倍)", settlement.Gold.text);
         Assert.EndsWith("(2倍)", settlement.Porp_1.text + settlement.Porp_2.text);
@@ -56,9 +55,9 @@ public class AdShopTests : Battle
     {
         Enter();
         AdmobGet ad = Get<AdmobGet>("Admob");
-        ad.UserOptToWatchAd(true);
+        Click("ManaBtn");
         Assert.False(ad.rewardBasedVideo.IsLoaded());
-        Control.Battel_Go(0);
+        Click("Battel_Monster");
         Assert.Equal("重新請求", ad.Report_Text.text);
         Wait(1.1f);
         Assert.True(ad.rewardBasedVideo.IsLoaded());
@@ -68,27 +67,32 @@ public class AdShopTests : Battle
 
         int shown = InterstitialAd.shows;
         UnityEngine.Random.InitState(Rolls.Seed(1, 100, roll => roll == 1));
-        BT.Option_1_Select(4);
+        Click("Option_1_Escape");
         Wait(2f);
         Assert.Equal(0, BannerView.showing);
         Assert.Equal(shown + 1, InterstitialAd.shows);
     }
 
     [Fact]
-    public void ShopSetsUpTheStoreAndRestoreIsNotSupportedHere()
+    public void ShopAsksTheStoreWhichAnswersUnpaidAndRestoreIsNotSupportedHere()
     {
         Enter();
         Purchaser shop = Control.isPage[5].GetComponent<Purchaser>();
-        Control.Pagebtn(5);
+        Click("Page_Btn5");
         Engine.Step();
         Assert.Same(shop, UnityPurchasing.Store.listener);
         Assert.Equal(4, UnityPurchasing.Store.products.Count);
         StringWriter output = new StringWriter();
         TextWriter console = Console.Out;
         Console.SetOut(output);
-        try { shop.RestorePurchases(); }
+        try
+        {
+            Click("RestorePurchases");
+            Click("forestvip");
+        }
         finally { Console.SetOut(console); }
         Assert.Contains("Not supported on this platform", output.ToString());
+        Assert.Contains("購買失敗: 'forestvip', PurchaseFailureReason: PaymentDeclined", output.ToString());
         Assert.Equal(0, PlayerPrefs.GetInt("VIP"));
     }
 
@@ -96,7 +100,7 @@ public class AdShopTests : Battle
     public void StoreReportedPurchaseGrantsTheProductOnce()
     {
         Enter();
-        Control.Pagebtn(5);
+        Click("Page_Btn5");
         Engine.Step();
         Assert.Equal(0, PlayerPrefs.GetInt("Prop_2"));
         Assert.Equal(PurchaseProcessingResult.Complete, UnityPurchasing.Store.ReportPurchase("forest120"));
@@ -114,12 +118,12 @@ public class AdShopTests : Battle
     public void BoughtNoAdsGrantsVipAndGoesHomeWithoutAds()
     {
         Enter();
-        Control.Pagebtn(5);
+        Click("Page_Btn5");
         Engine.Step();
         Purchaser shop = Control.isPage[5].GetComponent<Purchaser>();
         shop.BuyNonConsumable("forest30");
         Assert.Equal(3, PlayerPrefs.GetInt("Prop_2"));
-        Control.GoToFB.ClosePage();
+        Click("Thanks_Close");
         Wait(0.1f);
         Assert.Equal("01", Engine.Scene);
 
@@ -130,7 +134,7 @@ public class AdShopTests : Battle
         Assert.Same(list.m_Donate_30.transform, list.transform.GetChild(3));
         Assert.False(list.BuyBtn[0].interactable);
         Assert.True(Control.GoToFB.VIP_img.activeSelf);
-        Control.GoToFB.ClosePage();
+        Click("Thanks_Close");
         Wait(0.1f);
         Assert.Equal("Home", Engine.Scene);
         Wait(3f);
@@ -140,7 +144,7 @@ public class AdShopTests : Battle
         Engine.Run(3f);
         Assert.False(Control.ADWatch_Obj.activeSelf);
         Assert.Equal("<color=#FFC427FF>放題</color>", Control.ManaTime.Mana_Text.text);
-        Control.Battel_Go(0);
+        Click("Battel_Monster");
         Assert.True(Turn());
         Assert.Equal(0, BannerView.showing);
         Assert.Equal(System.Linq.Enumerable.Sum(BT.m_Player.Player_Hero, hero => hero.HP), (int)BT.m_Player.MaxHP);

@@ -10,11 +10,11 @@ public class BattleRuleTests : Battle
     /// <summary>Starts a battle and swaps to the given hero (0-4), as a player would.</summary>
     static void Fight(int mode, int hero)
     {
-        Control.Battel_Go(mode);
+        Click("GameControl", "Battel_Go", "" + mode);
         Assert.True(Turn());
         if (BT.m_Player.isFight_Hero.Number_Player == hero + 1) return;
-        BT.Option_1_Select(3);
-        BT.Option_Change(hero);
+        Click("Option_1_Change");
+        Click("Change_Btn" + hero);
         Assert.True(Turn());
         Assert.Equal(hero + 1, BT.m_Player.isFight_Hero.Number_Player);
     }
@@ -74,7 +74,7 @@ public class BattleRuleTests : Battle
         BT.Exit_Battel(true);
         Wait(3f);
 
-        Control.Battel_Go(0);
+        Click("Battel_Monster");
         Assert.True(Turn());
         BT.m_Monster.HP = 1;
         Assert.True(FightToTheEnd());
@@ -95,7 +95,7 @@ public class BattleRuleTests : Battle
         Assert.True(Turn());
         BT.m_Monster.HP = Mathf.CeilToInt(BT.m_Monster.MaxHP * percentLeft / 100f) - 1;
         Lose();
-        BT.Exit_Battel(false);
+        Click("Lose_Exit");
         Wait(2f);
         Assert.Equal(kept, PlayerPrefs.GetInt("BossHP"));
     }
@@ -107,8 +107,8 @@ public class BattleRuleTests : Battle
         PlayerPrefs.SetInt("Correct", 4);
         Fight(0, 2);
         BT.m_Monster.HP = 5000;
-        BT.Option_1_Select(1);
-        BT.Option_2_Select(2);
+        Click("Option_1_Skill");
+        Click("Skill_Btn1");
         Answer(true);
         Answer(true);
         Answer(false);
@@ -117,7 +117,7 @@ public class BattleRuleTests : Battle
         Assert.Equal("3.本次戰鬥共答對 2 題！", BT.Lose_Correct.text);
         Assert.Equal(6, PlayerPrefs.GetInt("Correct"));
         int shown = GoogleMobileAds.Api.InterstitialAd.shows;
-        BT.Exit_Battel(false);
+        Click("Lose_Exit");
         Wait(2f);
         Assert.Equal(0f, BT.GrayChange.grayScaleAmount);
         Assert.Equal(shown + 1, GoogleMobileAds.Api.InterstitialAd.shows);
@@ -134,8 +134,8 @@ public class BattleRuleTests : Battle
         BT.m_Monster.HP = 5000;
         Control.MapControl.Map_Re(1);
         int range = BT.DistanceAdvantage ? 30 + 6 : 0;
-        BT.Option_1_Select(1);
-        BT.Option_2_Select(2);
+        Click("Option_1_Skill");
+        Click("Skill_Btn1");
         Assert.Equal(25 + 5 + range, BT.Topic.Scoreboard.New_Atk);
         Answer(true);
         Answer(true);
@@ -146,8 +146,8 @@ public class BattleRuleTests : Battle
         BT.m_Player.Dragon_Fire = 2;
         PlayerPrefs.SetInt("Talent4_Lv", 10);
         range = BT.DistanceAdvantage ? 30 + 6 : 0;
-        BT.Option_1_Select(1);
-        BT.Option_2_Select(1);
+        Click("Option_1_Skill");
+        Click("Skill_Btn0");
         Assert.Equal(25 + 15 + range + 30 + 50, BT.Topic.Scoreboard.New_Atk);
     }
 
@@ -158,8 +158,8 @@ public class BattleRuleTests : Battle
         Fight(0, 0);
         BT.m_Monster.HP = 5000;
         Control.MapControl.Map_Re(1);
-        BT.Option_1_Select(1);
-        BT.Option_2_Select(2);
+        Click("Option_1_Skill");
+        Click("Skill_Btn1");
         _11_Scoreboard board = BT.Topic.Scoreboard;
         int charge = board.New_Atk;
         Answer(true);
@@ -180,27 +180,27 @@ public class BattleRuleTests : Battle
     {
         Enter();
         PlayerPrefs.SetInt("Talent1_Lv", 1);
-        Control.Battel_Go(0);
+        Click("Battel_Monster");
         Assert.True(Turn());
         UnityEngine.Random.InitState(Rolls.Seed(1, 100, roll => roll >= 27));
-        BT.Option_1_Select(4);
+        Click("Option_1_Escape");
         Wait(2f);
         Assert.Equal("逃跑失敗了！", BT.m_BattelNote.Battel_Diary[0].text);
         Assert.True(BT.m_Monster != null);
 
         Assert.True(Turn());
         UnityEngine.Random.InitState(Rolls.Seed(1, 100, roll => roll < 27));
-        BT.Option_1_Select(4);
+        Click("Option_1_Escape");
         Wait(3f);
         Assert.True(BT.m_Monster == null);
         Assert.True(BT.Option_Way.activeSelf);
 
-        Control.Battel_Go(2);
+        Click("Battel_Practice");
         Assert.Equal(17, BT.m_Monster.Number_Monster);
         Assert.Equal(GameControl.MonsterType.Exercise, Control.isMonsterType);
         Assert.True(Turn());
         UnityEngine.Random.InitState(Rolls.Seed(1, 100, roll => roll == 99));
-        BT.Option_1_Select(4);
+        Click("Option_1_Escape");
         Wait(2f);
         Assert.True(BT.m_Monster == null);
     }
@@ -209,19 +209,19 @@ public class BattleRuleTests : Battle
     public void SwapToHeroesFourAndFiveNeedsThirtyFiveVideos()
     {
         Enter();
-        Control.Battel_Go(0);
+        Click("Battel_Monster");
         Assert.True(Turn());
-        BT.Option_1_Select(3);
+        Click("Option_1_Change");
         Assert.False(BT.m_Player.Change_Btn[3].interactable);
         Assert.False(BT.m_Player.Change_Btn[4].interactable);
         int fighting = BT.m_Player.isFight_Hero.Number_Player;
         Assert.False(BT.m_Player.Change_Btn[fighting - 1].interactable);
-        BT.Re_Option();
+        Click("Option_4_Back");
 
         PlayerPrefs.SetInt("ADWatch", 35);
-        BT.Option_1_Select(3);
+        Click("Option_1_Change");
         Assert.True(BT.m_Player.Change_Btn[4].interactable);
-        BT.Option_Change(4);
+        Click("Change_Btn4");
         Assert.True(Turn());
         Assert.Equal(5, BT.m_Player.isFight_Hero.Number_Player);
         Assert.Equal("舞雪姬", BT.PlayerName.text);
@@ -233,13 +233,13 @@ public class BattleRuleTests : Battle
     {
         Enter();
         Fight(0, 1);
-        BT.Option_1_Select(1);
+        Click("Option_1_Skill");
         isSkill_Selection menu = BT.Option_2.GetComponent<isSkill_Selection>();
         Assert.Equal(new[] { "狂暴之心", "狂擊之劍", "狂怒之焰" }, new[] { menu.Skill_Name[0].text, menu.Skill_Name[1].text, menu.Skill_Name[2].text });
         Assert.True(menu.Skill_Btn[2].interactable);
-        BT.Re_Option();
+        Click("Option_2_Back");
         BT.m_Player.Silence = 1;
-        BT.Option_1_Select(1);
+        Click("Option_1_Skill");
         Assert.False(menu.Skill_Btn[0].interactable);
         Assert.True(BT.Option_2.activeSelf);
     }
@@ -252,13 +252,13 @@ public class BattleRuleTests : Battle
     public void PotionsHealAndPassTheTurn(int item, string speed)
     {
         Enter();
-        Control.Battel_Go(0);
+        Click("Battel_Monster");
         Assert.True(Turn());
         BT.m_Player.HP = 10;
         BT.m_Player.Silence = 3;
         BT.m_Player.Poison = 3;
-        BT.Option_1_Select(2);
-        BT.Option_Use_Drink(item);
+        Click("Option_1_Item");
+        Click("Drink_" + item);
         Wait(3.5f);
         Assert.True(BT.m_Player.HP > 10);
         Assert.StartsWith("使用<color=#314FDFFF>", BT.m_BattelNote.Battel_Diary[0].text);
@@ -271,17 +271,17 @@ public class BattleRuleTests : Battle
     public void ElixirsGiveDragonFireShieldAndSnakePoison()
     {
         Enter();
-        Control.Battel_Go(0);
+        Click("Battel_Monster");
         Assert.True(Turn());
-        BT.Option_1_Select(2);
-        BT.Option_Use_Drink(8);
+        Click("Option_1_Item");
+        Click("Drink_8");
         Wait(3f);
         Assert.Equal(5, BT.m_Player.Dragon_Fire);
         Assert.True(BT.P_Buff_Img[6].activeSelf);
 
         Assert.True(Turn());
-        BT.Option_1_Select(2);
-        BT.Option_Use_Drink(9);
+        Click("Option_1_Item");
+        Click("Drink_9");
         Wait(3f);
         Assert.Equal(5, BT.m_Player.GodShield);
         Assert.True(BT.P_Buff_Img[7].activeSelf);
@@ -289,8 +289,8 @@ public class BattleRuleTests : Battle
         Assert.True(Turn());
         BT.m_Monster.HP = 5000;
         BT.m_Monster.Poison = 2;
-        BT.Option_1_Select(2);
-        BT.Option_Use_Drink(11);
+        Click("Option_1_Item");
+        Click("Drink_11");
         Wait(4f);
         Assert.Equal(0, BT.m_Monster.Poison);
         Assert.True(BT.m_Monster.HP < 5000);
@@ -321,7 +321,7 @@ public class BattleRuleTests : Battle
                 if (BT.P_Buff_Img[2].activeSelf) seen.Add("poison");
                 if (BT.P_Buff_Img[5].activeSelf) seen.Add("freeze");
                 if (BT.m_Player.isFight_Hero != hero) seen.Add("swap");
-                if (BT.Option_1.activeSelf && BT.GameOver) { BT.Option_1_Select(1); BT.Option_2_Select(0); }
+                if (BT.Option_1.activeSelf && BT.GameOver) { Click("Option_1_Skill"); Click("Attack_Btn"); }
                 return seen.Count == 5;
             }, 200f);
             BT.Option_1_Select(4);
@@ -340,10 +340,10 @@ public class HeroSpeedTests : Battle
     {
         Enter();
         PlayerPrefs.SetInt("ADWatch", 35);
-        Get<GameControl>("GameControl").Battel_Go(0);
+        Click("Battel_Monster");
         Assert.True(Turn());
-        BT.Option_1_Select(3);
-        BT.Option_Change(hero);
+        Click("Option_1_Change");
+        Click("Change_Btn" + hero);
         Assert.True(Turn());
         Player fighter = BT.m_Player.isFight_Hero;
         float factor = int.Parse(BT.Speed_Effectiveness.text.TrimEnd('%')) / 100f;

@@ -9,7 +9,7 @@ public class BattleTests : Battle
     public void NormalBattleReachesThePlayersTurn()
     {
         Enter();
-        Get<GameControl>("GameControl").Battel_Go(0);
+        Click("GameControl", "Battel_Go", "0");
         Assert.True(Turn());
         Monster monster = BT.m_Monster;
         Assert.True(monster.m_Appear <= 1 && 1 < monster.m_NoAppear);
@@ -21,11 +21,11 @@ public class BattleTests : Battle
     public void SkillQuizChargesTheHitAndTheMonsterAnswers()
     {
         Enter();
-        Get<GameControl>("GameControl").Battel_Go(0);
+        Click("GameControl", "Battel_Go", "0");
         Assert.True(Turn());
         BT.m_Monster.HP = 5000;
-        BT.Option_1_Select(1);
-        BT.Option_2_Select(2);
+        Click("GameControl", "Option_1_Select", "1");
+        Click("GameControl", "Option_2_Select", "2");
         _11_Scoreboard board = BT.Topic.Scoreboard;
         int start = board.New_Atk;
         Answer(true);
@@ -45,7 +45,7 @@ public class BattleTests : Battle
         string monster = BT.m_Monster.Name_Monster;
         Assert.True(Until(() =>
         {
-            if (BT.Option_1.activeSelf && BT.GameOver) { BT.Option_1_Select(1); BT.Option_2_Select(0); }
+            if (BT.Option_1.activeSelf && BT.GameOver) { Click("Option_1_Skill"); Click("Attack_Btn"); }
             return BT.m_BattelNote.Battel_Diary[0].text.StartsWith(monster);
         }));
     }
@@ -54,14 +54,17 @@ public class BattleTests : Battle
     public void WinSavesCorrectGoldLootAndStar()
     {
         Enter();
-        Get<GameControl>("GameControl").Battel_Go(0);
+        Click("GameControl", "Battel_Go", "0");
         int gold = PlayerPrefs.GetInt("Gold");
         Assert.True(FightToTheEnd());
         Assert.True(Until(() => BT.Win_Obj.GetComponent<isSettlement>().Gold.text.EndsWith("枚"), 10f));
         Wait(3f);
         Assert.Equal(1, PlayerPrefs.GetInt("Star"));
         Assert.True(PlayerPrefs.GetInt("Gold") > gold);
-        BT.Exit_Battel(true);
+        // With a video ready the way back shows once the offer is taken.
+        Click("AD_Obj");
+        Wait(2f);
+        Click("GameControl", "Exit_Battel", "true");
         Wait(2f);
         Assert.True(BT.m_Monster == null);
         Assert.True(BT.Option_Way.activeSelf);

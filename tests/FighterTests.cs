@@ -15,7 +15,7 @@ public class FighterTests : Battle
     {
         Enter();
         PlayerPrefs.SetInt("ADWatch", 35);
-        Get<GameControl>("GameControl").Battel_Go(0);
+        Click("GameControl", "Battel_Go", "0");
         HashSet<string> done = new HashSet<string>();
         int turns = 0;
         Keep(() =>
@@ -25,13 +25,13 @@ public class FighterTests : Battle
                 int hero = BT.m_Player.isFight_Hero.Number_Player;
                 if (turns % 5 == 4)
                 {
-                    BT.Option_1_Select(3);
-                    BT.Option_Change(hero % 5);
+                    Click("Option_1_Change");
+                    Click("Change_Btn" + hero % 5);
                 }
                 else
                 {
-                    BT.Option_1_Select(1);
-                    BT.Option_2_Select(turns % 5);
+                    Click("Option_1_Skill");
+                    Click("GameControl", "Option_2_Select", "" + turns % 5);
                     done.Add(hero + "." + turns % 5);
                 }
                 turns++;
@@ -85,8 +85,8 @@ public class FighterTests : Battle
         {
             if (BT.Option_1.activeSelf && BT.GameOver)
             {
-                BT.Option_1_Select(1);
-                BT.Option_2_Select(0);
+                Click("Option_1_Skill");
+                Click("Attack_Btn");
             }
             if (BT.m_BattelNote.Battel_Diary[0].text.StartsWith(monster))
             {
@@ -109,7 +109,7 @@ public class FighterTests : Battle
             BT.m_Monster.MaxHP = 99999;
             BT.m_Monster.Speed = monsterSpeed;
             _08_Topic topic = BT.Topic;
-            if (topic.gameObject.activeSelf && topic.isStart) topic.isTest_Option[topic.isCode].isBtn.onClick.Invoke();
+            if (topic.gameObject.activeSelf && topic.isStart) Click("Answer" + topic.isCode);
             return done();
         }, seconds);
     }

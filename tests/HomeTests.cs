@@ -31,28 +31,30 @@ public class HomeTests : Play
     {
         Home();
         _999_Difficult picker = Get<_999_Difficult>("Difficult");
-        picker.Checkthis(2);
+        Click("Difficult", "Checkthis", "2");
         Assert.True(picker.isLv[1].gameObject.activeSelf);
         Assert.False(picker.isLv[0].gameObject.activeSelf);
-        picker.isTheLV();
+        Click("Difficult", "isTheLV");
         Assert.Equal(2, PlayerPrefs.GetInt("DifficultLV"));
         Assert.True(GameObject.Find("Start_Btn") != null);
 
         Engine.LoadScene("Home");
         PlayerPrefs.SetInt("DifficultLV", 0);
         Wait(3f);
-        Assert.False(Get<_999_Difficult>("Difficult").Ex_Btn.interactable);
+        Assert.Equal("Ex_Btn cannot be clicked", Program.Command(new[] { "click", "Difficult", "Checkthis", "3" }));
         Wait(59.5f);
-        Assert.True(Get<_999_Difficult>("Difficult").Ex_Btn.interactable);
+        Click("Difficult", "Checkthis", "3");
+        Assert.True(Get<_999_Difficult>("Difficult").isLv[2].gameObject.activeSelf);
     }
 
     [Fact]
     public void HomeLoadingEntersSceneOneWithGoldAndFloor()
     {
         Home();
-        PlayerPrefs.SetInt("DifficultLV", 1);
+        Click("Easy_Btn");
+        Click("CheckOver");
         _Home_MapMve home = Get<_Home_MapMve>("Home");
-        home.Home_Loading();
+        Click("Home", "Home_Loading");
         Wait(0.52f);
         Assert.Equal("Home", Engine.Scene);
         Assert.True(home.Loading_Obj.activeSelf);

@@ -10,7 +10,7 @@ public class PageTests : Play
 {
     static GameControl Control { get { return Get<GameControl>("GameControl"); } }
 
-    static void Click()
+    static void PointerClick()
     {
         Engine.SetMouse(0, 0, true);
         Engine.Step();
@@ -24,9 +24,9 @@ public class PageTests : Play
         Enter();
         _100_FristTeacher teacher = Get<_100_FristTeacher>("FristTeacher");
         Assert.StartsWith("歡迎來到試煉森林", teacher.Talk_Text.text);
-        Click();
+        PointerClick();
         Assert.StartsWith("從今天開始", teacher.Talk_Text.text);
-        for (int i = 0; i < 6; i++) Click();
+        for (int i = 0; i < 6; i++) PointerClick();
         Assert.True(GameObject.Find("FristTeacher") == null);
         Assert.Equal(999, PlayerPrefs.GetInt("TeacherPlay"));
 
@@ -40,21 +40,21 @@ public class PageTests : Play
     {
         Enter();
         GameControl control = Control;
-        control.Pagebtn(4);
+        Click("GameControl", "Pagebtn", "4");
         Assert.True(control.isPage[4].activeSelf);
         Assert.False(control.isPage[0].activeSelf);
         Assert.False(control.isPage_Btn[4].interactable);
         Assert.True(control.isPage_Btn[0].interactable);
 
-        control.isSystem_Page(true);
+        Click("System_Open");
         Assert.True(control.isSystem.activeSelf);
-        control.isSystem_Page(false);
+        Click("System_Close");
         Assert.False(control.isSystem.activeSelf);
 
         control.isCommentary("道具說明", "紅色藥水", "喝", "Material/Prop_4");
         Assert.True(control.Commentary_windows.activeSelf);
         Assert.Equal("紅色藥水", control.Commentary_Article.text);
-        control.notCommentary();
+        Click("Commentary_Close");
         Assert.False(control.Commentary_windows.activeSelf);
 
         m_Description tip = Get<m_Description>("Description");
@@ -75,9 +75,9 @@ public class PageTests : Play
         Assert.Equal(1f, button.transform.localScale.x, 3);
 
         isBattelNote note = Get<isBattelNote>("BattelNote");
-        note.Open_Close(false);
+        Click("Note_Close");
         Assert.False(note.gameObject.activeSelf);
-        note.Open_Close(true);
+        Click("Note_Open");
         Assert.True(note.gameObject.activeSelf);
     }
 
@@ -100,17 +100,18 @@ public class PageTests : Play
     {
         Enter();
         int gold = PlayerPrefs.GetInt("Gold");
-        Control.Goto_FB();
+        Click("System_Open");
+        Click("FB_Btn");
         Assert.Equal(gold + 1000, PlayerPrefs.GetInt("Gold"));
         _100_GameIAP thanks = Control.GoToFB;
         Assert.True(thanks.gameObject.activeSelf);
         Assert.True(thanks.Gold_img.activeSelf);
-        thanks.ClosePage();
+        Click("Thanks_Close");
         Assert.False(thanks.gameObject.activeSelf);
-        Control.Goto_FB();
+        Click("FB_Btn");
         Assert.Equal(gold + 1000, PlayerPrefs.GetInt("Gold"));
         Assert.False(thanks.gameObject.activeSelf);
-        Control.Goto_IG();
+        Click("IG_Btn");
         Assert.Equal(gold + 2000, PlayerPrefs.GetInt("Gold"));
         Assert.Equal("" + (gold + 2000), Control.Gold_Text.text);
     }
@@ -119,28 +120,29 @@ public class PageTests : Play
     public void GuideBooksTurnAndClose()
     {
         Enter();
-        Control.Goto_Teacher_Book(0);
+        Click("System_Open");
+        Click("Book_Btn0");
         TBook_1 book = Get<TBook_1>("TBook_1");
         Assert.False(book.PPP.interactable);
-        for (int i = 0; i < 6; i++) book.ReBook(1);
+        for (int i = 0; i < 6; i++) Click("TBook_1_NNN");
         Assert.Equal("○○○○○○●", book.OOO.text);
         Assert.False(book.NNN.interactable);
         Wait(0.3f);
         Assert.Equal(-12000f, book.BookObj.transform.localPosition.x);
-        book.ReBook(-1);
+        Click("TBook_1_PPP");
         Assert.True(book.NNN.interactable);
-        book.ClosePage();
+        Click("TBook_1_Close");
         Assert.False(book.gameObject.activeSelf);
 
-        Control.Goto_Teacher_Book(1);
-        Get<TBook_2>("TBook_2").ReBook(1);
-        Get<TBook_2>("TBook_2").ClosePage();
-        Control.Goto_Teacher_Book(2);
+        Click("Book_Btn1");
+        Click("TBook_2_NNN");
+        Click("TBook_2_Close");
+        Click("Book_Btn2");
         TBook_3 third = Get<TBook_3>("TBook_3");
-        for (int i = 0; i < 3; i++) third.ReBook(1);
+        for (int i = 0; i < 3; i++) Click("TBook_3_NNN");
         Assert.Equal("○○○●", third.OOO.text);
         Assert.False(third.NNN.interactable);
-        third.ClosePage();
+        Click("TBook_3_Close");
         Assert.True(GameObject.Find("TBook_3") == null);
     }
 
@@ -150,7 +152,7 @@ public class PageTests : Play
         Enter();
         PlayerPrefs.SetInt("Prop_2", 1);
         PlayerPrefs.SetInt("Prop_7", 1);
-        Control.Pagebtn(4);
+        Click("Page_Btn4");
         isBag_Page bag = Get<isBag_Page>("Bag_Page");
         Assert.Equal("1000", bag.Prop[0].transform.GetChild(1).GetComponent<Text>().text);
         Assert.True(bag.Prop[1].gameObject.activeSelf);
@@ -158,10 +160,10 @@ public class PageTests : Play
 
         int gold = PlayerPrefs.GetInt("Gold");
         int[] before = Enumerable.Range(6, 12).Select(n => PlayerPrefs.GetInt("Prop_" + n)).ToArray();
-        bag.Display_Value(2);
+        Click("Prop_2");
         Assert.True(bag.Bag_Open.activeSelf);
         Assert.True(Control.Commentary_windows.activeSelf);
-        bag.Open_Bag();
+        Click("Bag_Open");
         Assert.Equal(0, PlayerPrefs.GetInt("Prop_2"));
         int got = PlayerPrefs.GetInt("Gold") - gold;
         Assert.InRange(got, 299, 999);
@@ -174,12 +176,12 @@ public class PageTests : Play
         Assert.Equal("" + PlayerPrefs.GetInt("Gold"), Control.Gold_Text.text);
 
         int potions = PlayerPrefs.GetInt("Prop_7");
-        bag.Display_Value(7);
-        bag.Open_Bag();
+        Click("Prop_7");
+        Click("Bag_Open");
         Assert.Equal(potions - 1, PlayerPrefs.GetInt("Prop_7"));
         Assert.Equal(200, Control.ManaTime.m_Mana);
 
-        bag.Display_Value(4);
+        Click("Prop_4");
         Assert.False(bag.Bag_Open.activeSelf);
     }
 
@@ -187,35 +189,34 @@ public class PageTests : Play
     public void StatsRiseForSagesStonesUntilTheyRunOut()
     {
         Enter();
-        Control.Pagebtn(2);
+        Click("Page_Btn2");
         isValue_Page page = Get<isValue_Page>("Value_Page");
         Assert.Equal("8", page.Character_Value[1].text);
-        page.UpgradeAbility(1);
+        Click("AddBtn0");
         Assert.Equal(9, PlayerPrefs.GetInt("Player1_ATK"));
         Assert.Equal(20 - 3, PlayerPrefs.GetInt("Prop_17"));
         Assert.Equal("9", page.Character_Value[1].text);
         Assert.True(page.Updata_Ring.activeSelf);
 
         PlayerPrefs.SetInt("Prop_17", 2);
-        page.Exchange(1);
+        Click("Value_Next");
         Assert.Equal("○●○○○", page.PageOOO.text);
         Assert.False(page.AddBtn[0].interactable);
         Assert.True(page.AddBtn[3].interactable);
-        page.Exchange(-1);
-        page.Exchange(-1);
+        Click("Value_Prev");
+        Click("Value_Prev");
         Assert.Equal("○○○○●", page.PageOOO.text);
         Assert.False(page.AddBtn[3].interactable);
         Assert.Contains("跟隨成長", page.Character_Value[1].text);
 
-        page.IntroductionHero();
+        Click("Introduction_Btn");
         Assert.StartsWith("<size=25>", page.Skill_Name[0].text);
-        for (int z = 0; z < 4; z++) page.Display_Value(z);
+        for (int z = 0; z < 4; z++) Click("Value_Page", "Display_Value", "" + z);
         Assert.True(Control.Commentary_windows.activeSelf);
 
         PlayerPrefs.SetInt("Prop_17", 99);
         PlayerPrefs.SetInt("Player2_DEF", 150);
-        page.Exchange(-2);
-        page.Exchange(-1);
+        for (int i = 0; i < 3; i++) Click("Value_Prev");
         Assert.Equal("○●○○○", page.PageOOO.text);
         Assert.False(page.AddBtn[1].interactable);
         Assert.True(page.AddBtn[0].interactable);
@@ -226,12 +227,12 @@ public class PageTests : Play
     {
         Enter();
         PlayerPrefs.SetInt("Correct", 100);
-        Control.Pagebtn(3);
+        Click("Page_Btn3");
         isSuccess_Page page = Get<isSuccess_Page>("Success_Page");
         isSuccess_Achievement first = page.transform.GetChild(0).GetComponent<isSuccess_Achievement>();
         Assert.True(first.Upgrade_Btn.interactable);
         Assert.Equal("55", first.Upgrade_Money.text);
-        page.isUpgrade(1);
+        Click("Success_Page", "isUpgrade", "1");
         Assert.Equal(2, PlayerPrefs.GetInt("Talent1_Lv"));
         Assert.Equal(45, PlayerPrefs.GetInt("Correct"));
         Assert.Equal("點數 45", page.Correct.text);
@@ -240,10 +241,12 @@ public class PageTests : Play
 
         PlayerPrefs.SetInt("Talent2_Lv", 9);
         PlayerPrefs.SetInt("Correct", 1000);
-        page.isUpgrade(2);
+        Click("Page_Btn0");
+        Click("Page_Btn3");
+        Click("Talent2_Upgrade");
         Assert.Equal(10, PlayerPrefs.GetInt("Talent2_Lv"));
         Assert.Equal(1000 - 175, PlayerPrefs.GetInt("Correct"));
-        page.isUpgrade(2);
+        Assert.Equal("Talent2_Upgrade cannot be clicked", Program.Command(new[] { "click", "Success_Page", "isUpgrade", "2" }));
         Assert.Equal(10, PlayerPrefs.GetInt("Talent2_Lv"));
         isSuccess_Achievement second = page.transform.GetChild(1).GetComponent<isSuccess_Achievement>();
         Assert.False(second.Upgrade_Btn.gameObject.activeSelf);
@@ -255,7 +258,7 @@ public class PageTests : Play
         Enter();
         _13_ManaTime mana = Control.ManaTime;
         Assert.Equal("0", mana.Mana_Text.text);
-        mana.ManaAdd();
+        Click("ManaBtn");
         Assert.Equal(200, mana.m_Mana);
         Wait(3f);
         Assert.Equal(197, mana.m_Mana);
@@ -293,7 +296,7 @@ public class PageTests : Play
     {
         Enter(1);
         PlayerPrefs.SetInt("Lv", 6);
-        Control.Pagebtn(1);
+        Click("Page_Btn1");
         Engine.Step();
         _14_Draw pad = Get<_14_Draw>("Draw");
         Assert.True(GameObject.Find("WordLock0") == null);
@@ -308,16 +311,18 @@ public class PageTests : Play
         Assert.Equal(3f, pencil.position.x, 3);
         Engine.SetMouse(300, 100, false);
         Engine.Step();
-        pad.ClearAllPencils();
+        Click("Pad_Clear");
         Engine.Step();
         Assert.DoesNotContain(pad.transform.Cast<Transform>(), t => t.name == "Pencil(Clone)");
 
         isJapan_Evolution sheets = pad.Japan_Evolution;
-        pad.ChangeText();
+        Assert.True(sheets.R_Hiragana.activeSelf);
+        Assert.False(sheets.R_Katakana.activeSelf);
+        Click("Pad_Change");
         Assert.False(sheets.H_Open);
         Assert.True(sheets.R_Katakana.activeSelf);
         Assert.False(sheets.R_Hiragana.activeSelf);
-        pad.ChangeText();
+        Click("Pad_Change");
         Assert.True(sheets.R_Hiragana.activeSelf);
     }
 
@@ -353,7 +358,7 @@ public class PageTests : Play
         _999_Test_Log log = Get<_999_Test_Log>("Test_Log");
         Assert.Equal(1000, log.Gold);
         Assert.Equal(20, log.Prop_17);
-        log.Test_New();
+        Click("Test_New_Btn");
         Assert.Equal(800, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(7, PlayerPrefs.GetInt("Player1_ATK"));
         Assert.Equal(0, PlayerPrefs.GetInt("Prop_6"));

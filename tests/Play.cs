@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -50,6 +51,12 @@ public abstract class Play : IDisposable
     }
 
     protected static void Wait(float seconds) { Engine.Run(seconds); }
+
+    /// <summary>A player's click as the start takes it: a button by name, or the button that carries a handler.</summary>
+    protected static void Click(params string[] words)
+    {
+        Assert.Equal("ok", Program.Command(new[] { "click" }.Concat(words).ToArray()));
+    }
 }
 
 /// <summary>What a player does in a battle, step by step through the game's own objects.</summary>
@@ -81,8 +88,7 @@ public abstract class Battle : Play
     {
         _08_Topic topic = BT.Topic;
         Assert.True(Until(() => topic.isStart, 10f), "no question came");
-        int button = right ? topic.isCode : (topic.isCode + 1) % 2;
-        topic.isTest_Option[button].isBtn.onClick.Invoke();
+        Click("Answer" + (right ? topic.isCode : (topic.isCode + 1) % 2));
     }
 
     /// <summary>Passes every turn with an elixir on one HP until the party falls.</summary>
@@ -93,8 +99,8 @@ public abstract class Battle : Play
             if (BT.Option_1.activeSelf && BT.GameOver)
             {
                 BT.m_Player.HP = 1;
-                BT.Option_1_Select(2);
-                BT.Option_Use_Drink(8);
+                Click("Option_1_Item");
+                Click("Drink_8");
             }
             return BT.Lose_Declaration.activeSelf;
         }, 120f));
@@ -105,8 +111,8 @@ public abstract class Battle : Play
     {
         while (Turn())
         {
-            BT.Option_1_Select(1);
-            BT.Option_2_Select(0);
+            Click("Option_1_Skill");
+            Click("Attack_Btn");
         }
         return BT.Win_Obj.activeSelf;
     }

@@ -16,17 +16,17 @@ public class QuizTests : Battle
     {
         Enter(3);
         PlayerPrefs.SetInt("ADWatch", 35);
-        Get<GameControl>("GameControl").Battel_Go(0);
+        Click("Battel_Monster");
         Assert.True(Turn());
         if (BT.m_Player.isFight_Hero.Number_Player != hero + 1)
         {
-            BT.Option_1_Select(3);
-            BT.Option_Change(hero);
+            Click("Option_1_Change");
+            Click("Change_Btn" + hero);
             Assert.True(Turn());
         }
         BT.m_Monster.HP = 5000;
-        BT.Option_1_Select(1);
-        BT.Option_2_Select(2);
+        Click("Option_1_Skill");
+        Click("Skill_Btn1");
         _08_Topic topic = BT.Topic;
         GoJyuOn kana = topic.GetComponent<GoJyuOn>();
         for (int question = 0; question < 3; question++)
@@ -45,15 +45,16 @@ public class QuizTests : Battle
                 case 5:
                     Assert.Equal(Index(kana, shown.Groups[1].Value), Index(kana, right));
                     Assert.NotEqual(shown.Groups[1].Value, right);
-                    Assert.False(topic.isTest_Father[2].activeSelf);
+                    Assert.Equal(2, Array.FindAll(topic.isTest_Option, a => a.gameObject.activeInHierarchy && a.isBtn.interactable).Length);
                     break;
                 default:
                     int answer = topic.QuestionBank.isAns;
                     Assert.Contains(right, new[] { kana.Hiragana[answer], kana.Katakana[answer], kana.Romaji[answer] });
+                    if (hero == 2) Assert.Equal("Meow/GoJyuOn/" + (answer + 1), GameObject.Find("Voice").GetComponent<AudioSource>().played.name);
                     if (hero < 2) Assert.Contains(shown.Groups[1].Value, new[] { kana.Hiragana[answer], kana.Katakana[answer], kana.Romaji[answer] });
                     break;
             }
-            topic.isTest_Option[topic.isCode].isBtn.onClick.Invoke();
+            Click("Answer" + topic.isCode);
         }
         Assert.Equal(3, topic.Scoreboard.Correct_Answer);
     }
