@@ -27,6 +27,8 @@ public static class Program
             if (words[0] == "quit") break;
             try { Console.WriteLine(Command(words)); }
             catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+            // A player's commands are at least a frame apart.
+            Engine.Step();
             Engine.SavePrefs(PrefsFile);
         }
         Engine.SavePrefs(PrefsFile);

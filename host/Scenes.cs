@@ -34,8 +34,8 @@ public static class Scenes
     static void Home()
     {
         GameObject root = Root("Home");
-        Sounds(root);
         GameObject home = Make("Home", root, typeof(_Home_MapMve), typeof(_04_MusicControl));
+        Sounds(root, home.GetComponent<_04_MusicControl>());
         _999_Difficult difficult = Make("Difficult", root, typeof(_999_Difficult)).GetComponent<_999_Difficult>();
         home.GetComponent<_Home_MapMve>().Diff_Obj = difficult.gameObject;
         Fill(root);
@@ -61,7 +61,7 @@ public static class Scenes
             typeof(_04_MusicControl), typeof(_99_Language), typeof(_07_BattelControl));
         GameControl control = gc.GetComponent<GameControl>();
         _07_BattelControl bt = gc.GetComponent<_07_BattelControl>();
-        Sounds(root);
+        Sounds(root, gc.GetComponent<_04_MusicControl>());
         Make("Main Camera", root, typeof(Camera));
 
         // The five heroes, each with its class, an Animator and the hit sound as first child.
@@ -94,6 +94,7 @@ public static class Scenes
             quiz.isTest_Option[i] = answer;
             answer.AnsEnter_Text = Make("Text", answer.gameObject, typeof(Text)).GetComponent<Text>();
         }
+        Wire(Make("RePlay_Btn", topic), topic.GetComponent<_10_QuestionBank>(), "m_RePlay");
         bt.Option_2 = Make("Option_2", root, typeof(isSkill_Selection));
         bt.Win_Obj = Make("Win_Obj", root, typeof(isSettlement));
         bt.m_BattelNote = Make("BattelNote", root, typeof(isBattelNote)).GetComponent<isBattelNote>();
@@ -132,7 +133,11 @@ public static class Scenes
     {
         Wire(Make("Battel_Monster", bt.Option_Way), control, "Battel_Go", 0);
         Wire(Make("Battel_Practice", bt.Option_Way), control, "Battel_Go", 2);
+        // The stars with the boss button sit beside the battle choices, and the mana video button
+        // in the mana display that VIP hides.
+        control.m_StarLv.transform.SetParent(bt.Option_Way.transform);
         Wire(control.m_StarLv.BossBtn_SE, control, "Battel_Go", 1);
+        admob.ManaBtn.transform.SetParent(control.ManaTime.Shackimg.transform);
         Wire(admob.ManaBtn.gameObject, admob, "UserOptToWatchAd", true);
 
         // The turn menu, the attack and skills, the items and the way back.
@@ -147,7 +152,13 @@ public static class Scenes
         // The end of a battle: the settlement's video offer and way back, and the defeat's.
         isSettlement settlement = bt.Win_Obj.GetComponent<isSettlement>();
         Wire(settlement.AD_Obj, admob, "UserOptToWatchAd", false);
-        Wire(settlement.Re_Obj, bt, "Exit_Battel", true);
+        // The offer holds a way back too; leaving the settlement closes its level-up window.
+        GameObject decline = Make("AD_Decline", settlement.AD_Obj);
+        foreach (GameObject back in new[] { settlement.Re_Obj, decline })
+        {
+            Wire(back, bt, "Exit_Battel", true);
+            back.GetComponent<Button>().onClick.AddListener(() => settlement.LvUp_Obj.gameObject.SetActive(false));
+        }
         Wire(Make("Lose_Exit", bt.Lose_Declaration), bt, "Exit_Battel", false);
 
         // The system page in the top right: links, guide books and quit.
@@ -320,6 +331,7 @@ public static class Scenes
         }
         bagPage.Bag_Open = control.Bag_Open = Make("Bag_Open", root);
         Wire(bagPage.Bag_Open, bagPage, "Open_Bag");
+        Wire(bagPage.Bag_Open, control, "notCommentary");
 
         // Page 5: the shop, whose list puts what is owned last.
         GameObject shop = control.isPage[5] = Make("Shop_Page", root, typeof(Purchaser));
@@ -386,9 +398,15 @@ public static class Scenes
         return root;
     }
 
-    static void Sounds(GameObject root)
+    /// <summary>The three sources, and blank clips for the music fields and the sound effects that src/ plays.</summary>
+    static void Sounds(GameObject root, _04_MusicControl music)
     {
         foreach (string name in new[] { "Music", "SE", "Voice" }) Make(name, root, typeof(AudioSource));
+        foreach (string name in new[] { "Usually_Music", "Battel_Music", "Tightness_Music", "Exercise_Music" })
+            typeof(_04_MusicControl).GetField(name).SetValue(music, new AudioClip { name = name });
+        foreach (string name in ("A515 BC_TT BEE_hit Back Buy Cane Cure Dragon_Fire DrinkWater GOAL GodShield GodTree Hearthstone HolyDef Lock LvUP NotRun "
+            + "OO Poison_A Poisoned Run StarAdd Touch Touch2 Touch3 Updata Warning XX YouT _archer_attack _stun hitwave w22 win_good wlof_A wolf_Eyes wolf_attack").Split(' '))
+            Engine.Resources["SE/" + name] = new AudioClip { name = "SE/" + name };
     }
 
     /// <summary>A child object of parent with the given components, placed before they are added.</summary>

@@ -291,7 +291,8 @@ namespace StandIn
             {
                 if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) Wake(mb, false);
                 c.destroyed = true;
-                invokes.RemoveAll(i => i.owner == c);
+                // By reference: an action with no owner is not one of a destroyed component.
+                invokes.RemoveAll(i => (object)i.owner == c);
                 return;
             }
             GameObject g = obj as GameObject ?? ((Component)obj).gameObject;
@@ -308,8 +309,8 @@ namespace StandIn
             foreach (Component c in g.components)
             {
                 c.destroyed = true;
-                invokes.RemoveAll(i => i.owner == c);
-                coroutines.RemoveAll(k => k.owner == c);
+                invokes.RemoveAll(i => (object)i.owner == c);
+                coroutines.RemoveAll(k => (object)k.owner == c);
             }
             tweens.RemoveAll(t => t.target == g);
             foreach (Transform child in g.transform.children) MarkDestroyed(child.gameObject);

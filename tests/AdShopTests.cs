@@ -14,7 +14,8 @@ public class AdShopTests : Battle
     [Fact]
     public void RewardedVideoRefillsManaAndCountsTheView()
     {
-        Enter();
+        // The first video is watched while the scene's effect is still waiting to destroy itself.
+        Enter(1, 1.1f);
         AdmobGet ad = Get<AdmobGet>("Admob");
         Assert.True(ad.ManaBtn.interactable);
         Assert.Equal(0, Control.ManaTime.m_Mana);
@@ -26,7 +27,8 @@ public class AdShopTests : Battle
         Assert.Equal("ManaBtn cannot be clicked", Program.Command(new[] { "click", "Admob", "UserOptToWatchAd", "true" }));
         Assert.Equal(1, PlayerPrefs.GetInt("ADWatch"));
         Wait(1.1f);
-        Assert.True(ad.ManaBtn.interactable);
+        Click("ManaBtn");
+        Assert.Equal(2, PlayerPrefs.GetInt("ADWatch"));
     }
 
     [Fact]
@@ -144,6 +146,7 @@ public class AdShopTests : Battle
         Engine.Run(3f);
         Assert.False(Control.ADWatch_Obj.activeSelf);
         Assert.Equal("<color=#FFC427FF>放題</color>", Control.ManaTime.Mana_Text.text);
+        Assert.Equal("ManaBtn cannot be clicked", Program.Command(new[] { "click", "Admob", "UserOptToWatchAd", "true" }));
         Click("Battel_Monster");
         Assert.True(Turn());
         Assert.Equal(0, BannerView.showing);

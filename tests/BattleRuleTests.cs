@@ -52,8 +52,10 @@ public class BattleRuleTests : Battle
         Assert.Equal(5, PlayerPrefs.GetInt("Lv"));
         Assert.Equal(0, PlayerPrefs.GetInt("Star"));
         Assert.Equal("第 4 層 → 第 5 層", settlement.LvUp_Obj.LvText.text);
-        BT.Exit_Battel(true);
+        Assert.True(Until(() => settlement.AD_Obj.activeSelf, 5f));
+        Click("AD_Decline");
         Wait(2f);
+        Assert.False(settlement.LvUp_Obj.gameObject.activeSelf);
         Assert.Equal(100, PlayerPrefs.GetInt("BossHP"));
     }
 
@@ -98,6 +100,7 @@ public class BattleRuleTests : Battle
         Click("Lose_Exit");
         Wait(2f);
         Assert.Equal(kept, PlayerPrefs.GetInt("BossHP"));
+        Assert.Equal(kept + "%", Control.m_StarLv.BossHP_Lave.text);
     }
 
     [Fact]

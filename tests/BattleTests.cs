@@ -61,11 +61,12 @@ public class BattleTests : Battle
         Wait(3f);
         Assert.Equal(1, PlayerPrefs.GetInt("Star"));
         Assert.True(PlayerPrefs.GetInt("Gold") > gold);
-        // With a video ready the way back shows once the offer is taken.
-        Click("AD_Obj");
+        // The video offer can be declined: the way back keeps the single loot.
+        gold = PlayerPrefs.GetInt("Gold");
+        Click("AD_Decline");
         Wait(2f);
-        Click("GameControl", "Exit_Battel", "true");
-        Wait(2f);
+        Assert.Equal(gold, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(0, PlayerPrefs.GetInt("ADWatch"));
         Assert.True(BT.m_Monster == null);
         Assert.True(BT.Option_Way.activeSelf);
     }

@@ -25,6 +25,14 @@ public class ButtonTests : Battle
         Assert.Equal("no button carries Shop_Page BuyNonConsumable forestvip", Command("click", "Shop_Page", "BuyNonConsumable", "forestvip"));
         Assert.Equal(save, Command("prefs"));
 
+        // Using the last adventure bag closes its tooltip, so it cannot be opened twice.
+        PlayerPrefs.SetInt("Prop_2", 1);
+        Click("Page_Btn4");
+        Click("Prop_2");
+        Click("Bag_Open");
+        Assert.Equal("Bag_Open cannot be clicked", Command("click", "Bag_Page", "Open_Bag"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Prop_2"));
+
         Click("Page_Btn0");
         Click("Battel_Monster");
         Assert.True(Turn());

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Scene "01" beside the battles: intro, pages, books, bag, stats, talents, mana and the rest.</summary>
-public class PageTests : Play
+public class PageTests : Battle
 {
     static GameControl Control { get { return Get<GameControl>("GameControl"); } }
 
@@ -270,17 +270,20 @@ public class PageTests : Play
     {
         Enter();
         isStar star = Control.m_StarLv;
-        PlayerPrefs.SetInt("Star", 2);
-        star.gameObject.SetActive(false);
-        star.gameObject.SetActive(true);
-        Assert.True(star.StarBtn[1].interactable);
-        Assert.False(star.StarBtn[2].interactable);
+        Assert.False(star.StarBtn[0].interactable);
         Assert.False(star.BossBtn_SE.activeSelf);
 
-        PlayerPrefs.SetInt("Star", 3);
+        // The win that brings the third star shows the boss button on the way back.
+        PlayerPrefs.SetInt("Star", 2);
         PlayerPrefs.SetInt("BossHP", 60);
-        star.gameObject.SetActive(false);
-        star.gameObject.SetActive(true);
+        Click("Battel_Monster");
+        Assert.True(Turn());
+        BT.m_Monster.HP = 1;
+        Assert.True(FightToTheEnd());
+        Assert.True(Until(() => BT.Win_Obj.GetComponent<isSettlement>().AD_Obj.activeSelf, 20f));
+        Click("AD_Decline");
+        Wait(2f);
+        Assert.True(star.StarBtn[2].interactable);
         Assert.True(star.BossBtn_SE.activeSelf);
         Assert.Equal("60%", star.BossHP_Lave.text);
         Assert.Equal(0.6f, star.BossHP_Img.fillAmount, 3);

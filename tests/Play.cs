@@ -35,12 +35,12 @@ public abstract class Play : IDisposable
     }
 
     /// <summary>A seeded save at the given difficulty, then scene "01" until the party stands ready.</summary>
-    protected static void Enter(int difficulty = 1)
+    protected static void Enter(int difficulty = 1, float seconds = 3f)
     {
         Home();
         PlayerPrefs.SetInt("DifficultLV", difficulty);
         Engine.LoadScene("01");
-        Engine.Run(3f);
+        Engine.Run(seconds);
     }
 
     protected static T Get<T>(string name)
