@@ -17,14 +17,14 @@ public class AdmobBar : MonoBehaviour {
     private void RequsetBanner() {
         if (PlayerPrefs.GetInt("VIP") == 0) {
             string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
+            if (bannerView != null) bannerView.Destroy();
             bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
             AdRequest request = new AdRequest.Builder().Build();
             bannerView.LoadAd(request);
         }
     }
     /// <summary>
-    /// Opening again without closing first replaces the banner field, and the earlier view is not
-    /// destroyed here.
+    /// Opening again without closing first destroys the earlier view before replacing it.
     /// </summary>
     public void OpenBanner(bool Open) {
         if (PlayerPrefs.GetInt("VIP") == 0) {

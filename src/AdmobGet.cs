@@ -20,7 +20,7 @@ public class AdmobGet : MonoBehaviour {
 
     private void Awake() {
         if (PlayerPrefs.GetInt("VIP") == 0) {
-            string appId = "YOUR_REWARDED_AD_UNIT_ID";
+            string appId = "YOUR_ADMOB_APP_ID";
             MobileAds.Initialize(appId);
         }
     }
@@ -47,6 +47,20 @@ public class AdmobGet : MonoBehaviour {
             this.RequestRewardBasedVideo();
         }
     }
+    /// <summary>
+    /// The video is shared by every scene, so a destroyed component lets go of its handlers.
+    /// </summary>
+    private void OnDestroy() {
+        if (rewardBasedVideo != null) {
+            rewardBasedVideo.OnAdLoaded      -= HandleRewardBasedVideoLoaded;
+            rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+            rewardBasedVideo.OnAdOpening      -= HandleRewardBasedVideoOpened;
+            rewardBasedVideo.OnAdStarted      -= HandleRewardBasedVideoStarted;
+            rewardBasedVideo.OnAdRewarded     -= HandleRewardBasedVideoRewarded;
+            rewardBasedVideo.OnAdClosed       -= HandleRewardBasedVideoClosed;
+            rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+        }
+    }
     private void RequestRewardBasedVideo() {
         if (PlayerPrefs.GetInt("VIP") == 0) {
             string adUnitId = "YOUR_REWARDED_AD_UNIT_ID";
@@ -66,9 +80,13 @@ public class AdmobGet : MonoBehaviour {
     /// </summary>
     public void UserOptToWatchAd(bool Mana) {
         isMana = Mana;
-        // A VIP value of 999 skips the video and doubles the loot straight away.
+        // A VIP value of 999 skips the video and gives the reward straight away.
         if (PlayerPrefs.GetInt("VIP") == 999) {
-            Settlement.WatchAD();
+            if (isMana) {
+                ManaAdd.ManaAdd();
+            } else {
+                Settlement.WatchAD();
+            }
         } else {
             if (this.rewardBasedVideo.IsLoaded()) {
                 this.rewardBasedVideo.Show();

@@ -448,6 +448,8 @@ public class Monster : MonoBehaviour
 			HP -= Poison_Damege * 2;
 			Anim.Play("Injured",0,0);
 			HP = Mathf.Max(HP,0);
+			//隱藏魔王 - 不能死亡.
+			if(HP <= 0 && Number_Monster == 17) HP = 1;
 			BattelControl.M_HPBar.fillAmount = (float)HP / MaxHP;
 			BattelControl.M_HPText.text = "" + HP;
 				

@@ -46,8 +46,9 @@ public class ReverseNormals : MonoBehaviour
 
         }
 
-        // The collider gets the flipped mesh so it matches what is drawn.
-        GetComponent<MeshCollider>().sharedMesh = filter.mesh;
+        // A collider, where there is one, gets the flipped mesh so it matches what is drawn.
+        MeshCollider meshCollider = GetComponent<MeshCollider>();
+        if (meshCollider != null) meshCollider.sharedMesh = filter.mesh;
 
     }
 

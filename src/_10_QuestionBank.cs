@@ -41,13 +41,13 @@ public class _10_QuestionBank : MonoBehaviour
             // Wrong choices are drawn from the same band of the table as the answer, so they are
             // of similar difficulty. Mathf.Min keeps the band's end within the first Ans entries.
             TopicMin = 0;
-            TopicMax = Mathf.Min(45, Ans);
+            TopicMax = Mathf.Min(46, Ans);
             print("範圍0~46");
         }
         else if (isAns > 45 && isAns < 72)
         {
             TopicMin = 46;
-            TopicMax = Mathf.Min(70, Ans);
+            TopicMax = Mathf.Min(72, Ans);
             print("範圍46~71");
         }
         else if (isAns > 70)

@@ -170,12 +170,12 @@ public class _113_BeeQueen : MonoBehaviour {
 		for(int x = 0 ; x < 5 ; x++){
 			MusicControl.SEPlay("BeeQueen/BQ_C2");
 			// Negative damage heals. The loop heals five times and one more heal follows it, so
-			// six heals in total, while the log figure counts only five.
+			// six heals in total, and the log figure counts all six.
 			Me.Damage(null, -Me.Poison_Damege, false);
 			yield return new WaitForSeconds(0.9f);
 		}
 		Me.Damage(null, -Me.Poison_Damege, false);
-		int CC = Mathf.CeilToInt(Me.Poison_Damege*5f);
+		int CC = Mathf.CeilToInt(Me.Poison_Damege*6f);
 
 		yield return new WaitForSeconds(1.3f);
 		BattelControl.m_BattelNote.SaveDiary($"{Me.Name_Monster}施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>{CC}</color>生命!");

@@ -199,8 +199,8 @@ public class _121_BeeQueen : MonoBehaviour
 			yield return new WaitForSeconds (0.9f);
 		}
 		Me.Damage (null, -Me.Poison_Damege, false);
-		// The logged heal is computed as five times Poison_Damege, not read from the HP change.
-		int CC = Mathf.CeilToInt(Me.Poison_Damege * 5);
+		// The logged heal is computed as six times Poison_Damege, not read from the HP change.
+		int CC = Mathf.CeilToInt(Me.Poison_Damege * 6);
 		yield return new WaitForSeconds (1.3f);
 		BattelControl.m_BattelNote.SaveDiary (Me.Name_Monster + "施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>" + CC + "</color>生命!");
 		BattelControl.Map_B (false);

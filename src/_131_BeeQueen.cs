@@ -192,7 +192,7 @@ public class _131_BeeQueen : MonoBehaviour
             yield return new WaitForSeconds(1.2f);
         }
         Me.Damage(null, -Me.Poison_Damege, false);
-        int CC = Mathf.CeilToInt(Me.Poison_Damege * 4);
+        int CC = Mathf.CeilToInt(Me.Poison_Damege * 5);
         yield return new WaitForSeconds(1.3f);
         BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>"
                                              + CC + "</color>生命!");

@@ -418,8 +418,7 @@ public class isPlayer_All : MonoBehaviour
         StartCoroutine(m_ForceChange_Pos(x));
     }
     /// <summary>
-    /// Same swap without the cut-in or the Talent7 adjustment. Every hero gets the scale signs that
-    /// heroes 1 to 3 use.
+    /// Same swap without the cut-in or the Talent7 adjustment, with the same scale signs.
     /// </summary>
     IEnumerator m_ForceChange_Pos(int x)
     {
@@ -432,14 +431,14 @@ public class isPlayer_All : MonoBehaviour
         isFight_Hero.Anim.Play("Walk", 0, 0);
         Old_Player.Anim.Play("Walk", 0, 0);
 
-        Old_Player.transform.localScale = new Vector3(-1f, 1f, 1f);
+        Old_Player.transform.localScale = new Vector3(Old_Player.Number_Player > 3 ? 1f : -1f, 1f, 1f);
         LeanTween.moveLocalX(Old_Player.gameObject, -6f, 0.7f);
-        isFight_Hero.transform.localScale = new Vector3(1f, 1f, 1f);
+        isFight_Hero.transform.localScale = new Vector3(isFight_Hero.Number_Player > 3 ? -1f : 1f, 1f, 1f);
         LeanTween.moveLocalX(isFight_Hero.gameObject, 0f, 0.7f);
         yield return new WaitForSeconds(0.8f);
         isFight_Hero.Anim.Play("Wait", 0, 0);
         Old_Player.Anim.Play("Wait", 0, 0);
-        Old_Player.transform.localScale = new Vector3(1f, 1f, 1f);
+        Old_Player.transform.localScale = new Vector3(Old_Player.Number_Player > 3 ? -1f : 1f, 1f, 1f);
 
     }
 

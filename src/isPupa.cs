@@ -100,8 +100,8 @@ public class isPupa : MonoBehaviour
         Me.Damage(null, Cu, false);
         MusicControl.SEPlay("Cure");
         yield return new WaitForSeconds(1f);
-        // Cu is negative here, so the logged amount carries a minus sign.
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>蛻皮修復</color>，恢復<color=#FF0000FF>" +Cu + "</color>生命!");
+        // Cu is negative here, so the logged amount is its negation.
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>蛻皮修復</color>，恢復<color=#FF0000FF>" + (-Cu) + "</color>生命!");
         BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(1);

@@ -15,7 +15,8 @@ public class m_Description : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     void Awake() {
         // Needs an object named exactly "GameControl" in the scene; without it the press does
         // nothing.
-        GameControl = GameObject.Find("GameControl").GetComponent<GameControl>();
+        GameObject control = GameObject.Find("GameControl");
+        if (control != null) GameControl = control.GetComponent<GameControl>();
     }
     public void OnPointerDown(PointerEventData eventData) {
         if (GameControl != null) {
@@ -24,6 +25,8 @@ public class m_Description : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         }
     }
     public void OnPointerUp(PointerEventData eventData) {
-        GameControl.notInterpretation();
+        if (GameControl != null) {
+            GameControl.notInterpretation();
+        }
     }
 }

@@ -290,6 +290,7 @@ namespace StandIn
             if (obj is Component c && !(c is Transform))
             {
                 if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) Wake(mb, false);
+                Ending(c);
                 c.destroyed = true;
                 // By reference: an action with no owner is not one of a destroyed component.
                 invokes.RemoveAll(i => (object)i.owner == c);
@@ -308,12 +309,19 @@ namespace StandIn
             objects.Remove(g);
             foreach (Component c in g.components)
             {
+                if (!c.destroyed) Ending(c);
                 c.destroyed = true;
                 invokes.RemoveAll(i => (object)i.owner == c);
                 coroutines.RemoveAll(k => (object)k.owner == c);
             }
             tweens.RemoveAll(t => t.target == g);
             foreach (Transform child in g.transform.children) MarkDestroyed(child.gameObject);
+        }
+
+        // OnDestroy, for a behaviour that has awoken.
+        static void Ending(Component c)
+        {
+            if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
         }
 
         // ---------------- what the start and the tests look at ----------------

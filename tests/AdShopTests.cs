@@ -29,6 +29,11 @@ public class AdShopTests : Battle
         Wait(1.1f);
         Click("ManaBtn");
         Assert.Equal(2, PlayerPrefs.GetInt("ADWatch"));
+        // The scene's next Admob is the only one that the shared video still rewards.
+        Engine.LoadScene("01");
+        Wait(1.1f);
+        Click("ManaBtn");
+        Assert.Equal(3, PlayerPrefs.GetInt("ADWatch"));
     }
 
     [Fact]

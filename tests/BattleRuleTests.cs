@@ -202,10 +202,48 @@ public class BattleRuleTests : Battle
         Assert.Equal(17, BT.m_Monster.Number_Monster);
         Assert.Equal(GameControl.MonsterType.Exercise, Control.isMonsterType);
         Assert.True(Turn());
+        // Its poison tick at the end of its turn leaves the unkillable monster at 1 HP.
+        BT.m_Monster.HP = 1;
+        BT.m_Monster.Poison = 1;
+        Assert.True(Until(() =>
+        {
+            if (BT.Option_1.activeSelf && BT.GameOver) { Click("Option_1_Item"); Click("Drink_4"); }
+            return BT.m_Monster.Poison == 0;
+        }));
+        Assert.Equal(1, BT.m_Monster.HP);
+        Assert.True(Turn());
         UnityEngine.Random.InitState(Rolls.Seed(1, 100, roll => roll == 99));
         Click("Option_1_Escape");
         Wait(2f);
         Assert.True(BT.m_Monster == null);
+    }
+
+    [Theory]
+    [InlineData(24, 124)]
+    [InlineData(30, 131)]
+    public void BeeQueenHoneyHealsWhatItsLogSays(int floor, int boss)
+    {
+        Enter();
+        PlayerPrefs.SetInt("Star", 3);
+        PlayerPrefs.SetInt("Lv", floor);
+        UnityEngine.Random.InitState(Rolls.Seed(1, 4, roll => floor < 30 || 130 + roll == boss));
+        Control.Battel_Go(1);
+        Assert.Equal(boss, BT.m_Monster.Number_Monster);
+        int pinned = 0;
+        Assert.True(Until(() =>
+        {
+            BT.m_Player.HP = 9999;
+            BT.m_Monster.Speed = 100;
+            if (BT.Option_1.activeSelf && BT.GameOver)
+            {
+                pinned = BT.m_Monster.HP = (int)BT.m_Monster.MaxHP / 2;
+                Click("Option_1_Item");
+                Click("Drink_4");
+            }
+            return BT.m_BattelNote.Battel_Diary[0].text.Contains("蜂王蜜");
+        }, 120f));
+        string logged = System.Text.RegularExpressions.Regex.Match(BT.m_BattelNote.Battel_Diary[0].text, @"恢復<color=#FF0000FF>(\d+)<").Groups[1].Value;
+        Assert.Equal(pinned + int.Parse(logged), BT.m_Monster.HP);
     }
 
     [Fact]

@@ -384,6 +384,12 @@ public class PageTests : Battle
         Assert.Equal(-1f, mesh.normals[0].z);
         Assert.Equal(new[] { 1, 0, 2 }, mesh.GetTriangles(0));
         Assert.Same(mesh, Get<ReverseNormals>("SkyDome").GetComponent<MeshCollider>().sharedMesh);
+        // Without a mesh collider only the mesh is flipped.
+        GameObject bare = new GameObject("BareDome");
+        bare.AddComponent<MeshFilter>().mesh = new Mesh();
+        bare.AddComponent<ReverseNormals>();
+        Engine.Step();
+        Assert.Empty(Engine.Errors);
 
         Wait(2.1f);
         Assert.True(GameObject.Find("Effect") == null);
