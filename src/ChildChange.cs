@@ -13,23 +13,23 @@ public class ChildChange : MonoBehaviour {
     public Button[] BuyBtn = new Button[4];
 
     private void OnEnable() {
-        int AA = this.transform.childCount;
+        int Child_Count = this.transform.childCount;
         if (PlayerPrefs.GetInt("VIP") == 999) {
-            // Index AA - 1 is the last child, so when several items are owned, the one checked
-            // later ends up at the very end.
-            m_VIP.transform.SetSiblingIndex(AA - 1);
+            // Index Child_Count - 1 is the last child, so when several items are owned, the one
+            // checked later ends up at the very end.
+            m_VIP.transform.SetSiblingIndex(Child_Count - 1);
             BuyBtn[0].interactable = false;
         }
         if (PlayerPrefs.GetInt("Donate_30") == 999) {
-            m_Donate_30.transform.SetSiblingIndex(AA - 1);
+            m_Donate_30.transform.SetSiblingIndex(Child_Count - 1);
             BuyBtn[1].interactable = false;
         }
         if (PlayerPrefs.GetInt("Donate_120") == 999) {
-            m_Donate_120.transform.SetSiblingIndex(AA - 1);
+            m_Donate_120.transform.SetSiblingIndex(Child_Count - 1);
             BuyBtn[2].interactable = false;
         }
         if (PlayerPrefs.GetInt("Donate_300") == 999) {
-            m_Donate_300.transform.SetSiblingIndex(AA - 1);
+            m_Donate_300.transform.SetSiblingIndex(Child_Count - 1);
             BuyBtn[3].interactable = false;
         }
     }

@@ -139,8 +139,8 @@ public class _07_BattelControl : MonoBehaviour {
                 else {
                     // Picks 1 to 3, which loads one of the boss prefabs 131 to 133 when the level
                     // is 30 or above.
-                    int xx = UnityEngine.Random.Range(1, 4);
-                    GameObject GM = Instantiate(Resources.Load("Boss/" + (130 + xx))) as GameObject;
+                    int Boss_Pick = UnityEngine.Random.Range(1, 4);
+                    GameObject GM = Instantiate(Resources.Load("Boss/" + (130 + Boss_Pick))) as GameObject;
                     m_Monster = GM.GetComponent<Monster>();
                 }              
                 break;
@@ -155,9 +155,9 @@ public class _07_BattelControl : MonoBehaviour {
         m_Monster.Re_Value();
         // Random.Range with integers excludes the maximum, so this picks one of the affixes 0 to
         // 6.
-        int xw = UnityEngine.Random.Range(0, 7);
-        int xx1 = PlayerPrefs.GetInt("Player_Language");
-        switch (xw) {
+        int Affix = UnityEngine.Random.Range(0, 7);
+        int Language_Type = PlayerPrefs.GetInt("Player_Language");
+        switch (Affix) {
             case 0:
                 m_Monster.Str = Mathf.CeilToInt(m_Monster.Str * 1.4f);
                 m_Monster.Def = Mathf.CeilToInt(m_Monster.Def * 0.7f);
@@ -184,14 +184,14 @@ public class _07_BattelControl : MonoBehaviour {
                 m_Monster.Agi = Mathf.CeilToInt(m_Monster.Agi * 0.7f);
                 break;
         }
-        StartCoroutine(Transitions(xw, xx1));
+        StartCoroutine(Transitions(Affix, Language_Type));
     }
 
     /// <summary>
     /// Plays the battle intro as a sequence of timed steps. The bars stay frozen until the last
     /// step clears GameOver and Full_Goal, so the monster cannot act during the entry animation.
     /// </summary>
-    IEnumerator Transitions(int A, int Language_Type) {
+    IEnumerator Transitions(int Affix, int Language_Type) {
         if (m_Monster.isMainBoss != 0) {
             GameControl.MusicControl.MusicPlay(1, 1.3f);
         }
@@ -230,9 +230,9 @@ public class _07_BattelControl : MonoBehaviour {
         Hide.gameObject.SetActive(true);
         m_Monster.gameObject.SetActive(true);
         m_Monster.ReLife();
-        // The affix table holds six language entries per affix, so affix A in language L is found
-        // at A*6 + L.
-        MonsterName.text = "<color=#F29355FF>" + GameControl.Language.Affix_Name[A * 6 + Language_Type] + "</color>" + m_Monster.Name_Monster;
+        // The affix table holds six language entries per affix, so an affix is found at
+        // Affix*6 + Language_Type.
+        MonsterName.text = "<color=#F29355FF>" + GameControl.Language.Affix_Name[Affix * 6 + Language_Type] + "</color>" + m_Monster.Name_Monster;
 
         //拿起BOSS血量
         if (m_Monster.isMVP == true) {
@@ -286,8 +286,8 @@ public class _07_BattelControl : MonoBehaviour {
             }
             // Maps a fill of 0 to 500 onto -140 to 140. A fill of 250 gives x = 0, the centre of
             // the bar.
-            float X = -140 + (Player_Turn / 500 * 280);
-            SpeedBar_Player.transform.localPosition = new Vector3(X, 7.5f, 0);
+            float Player_X = -140 + (Player_Turn / 500 * 280);
+            SpeedBar_Player.transform.localPosition = new Vector3(Player_X, 7.5f, 0);
 
             //------------------ 【怪物】的行動條------------------
             if (m_Monster.Afterimage > 0) {
@@ -299,8 +299,8 @@ public class _07_BattelControl : MonoBehaviour {
             else {
                 Monster_Turn += Speed_2 * Time.deltaTime;
             }
-            float ZZ = -140 + (Monster_Turn / 500 * 280);
-            SpeedBar_Monster.transform.localPosition = new Vector3(ZZ, 7.5f, 0);
+            float Monster_X = -140 + (Monster_Turn / 500 * 280);
+            SpeedBar_Monster.transform.localPosition = new Vector3(Monster_X, 7.5f, 0);
 
 
             // The player is checked first, so when both bars cross 500 in the same step the player

@@ -17,9 +17,9 @@ public class _10_QuestionBank3 : MonoBehaviour
 
     //--// 假名輸入 //---//
 
-    private int AA;
-    private int BB;
-    private int CC;
+    private int Row_A;
+    private int Row_B;
+    private int Row_C;
 
     //亂數產生Topic，下面配對，要將 Topic.isCode 先亂數//
 
@@ -36,35 +36,35 @@ public class _10_QuestionBank3 : MonoBehaviour
         Topic.isCode = m_isCode;
 
         // This indexes TopicBegine, so the range must match its 8 entries.
-        AA = Random.Range(0, 8); //10行音
-        BB = 0;
-        CC = 0;
+        Row_A = Random.Range(0, 8); //10行音
+        Row_B = 0;
+        Row_C = 0;
 
-        int NA = Random.Range(0, 2); //事前決定日文位置
+        int Kana_Set = Random.Range(0, 2); //事前決定日文位置
 
         // Each loop redraws until the row differs from the earlier ones, so all three options come
         // from distinct rows.
         do
         {
-            BB = Random.Range(0, 8);
-        } while (BB == AA); //不相等
+            Row_B = Random.Range(0, 8);
+        } while (Row_B == Row_A); //不相等
 
         do
         {
-            CC = Random.Range(0, 8);
-        } while (CC == AA || CC == BB); //不相等
+            Row_C = Random.Range(0, 8);
+        } while (Row_C == Row_A || Row_C == Row_B); //不相等
 
-        if(NA == 0) //平假名
+        if(Kana_Set == 0) //平假名
         {
             // An offset from 1 to 4 after the row start picks a non-first kana in the row. The row
             // starting at 38 reaches index 42, so both kana arrays need at least 43 entries and
             // must share the same layout.
-            isQuiz(Question, m_isCode, GoJyuOn.Hiragana[TopicBegine[AA]], GoJyuOn.Hiragana[TopicBegine[AA] + Random.Range(1, 5)], GoJyuOn.Hiragana[TopicBegine[BB] + Random.Range(1, 5)], GoJyuOn.Hiragana[TopicBegine[CC] + Random.Range(1, 5)]);
+            isQuiz(Question, m_isCode, GoJyuOn.Hiragana[TopicBegine[Row_A]], GoJyuOn.Hiragana[TopicBegine[Row_A] + Random.Range(1, 5)], GoJyuOn.Hiragana[TopicBegine[Row_B] + Random.Range(1, 5)], GoJyuOn.Hiragana[TopicBegine[Row_C] + Random.Range(1, 5)]);
         }
 
         else //片假名
         {
-            isQuiz(Question, m_isCode, GoJyuOn.Katakana[TopicBegine[AA]], GoJyuOn.Katakana[TopicBegine[AA] + Random.Range(1, 5)], GoJyuOn.Katakana[TopicBegine[BB] + Random.Range(1, 5)], GoJyuOn.Katakana[TopicBegine[CC] + Random.Range(1, 5)]);
+            isQuiz(Question, m_isCode, GoJyuOn.Katakana[TopicBegine[Row_A]], GoJyuOn.Katakana[TopicBegine[Row_A] + Random.Range(1, 5)], GoJyuOn.Katakana[TopicBegine[Row_B] + Random.Range(1, 5)], GoJyuOn.Katakana[TopicBegine[Row_C] + Random.Range(1, 5)]);
         }
 
     }

@@ -79,13 +79,13 @@ public class isCatArcher : MonoBehaviour
 
     private IEnumerator Normal_Atk()
     {
-        int num = You.HP;
+        int Your_Hp = You.HP;
         Me.Anim.Play("ATK", 0, 0f);
         yield return new WaitForSeconds(0.66f);
         MusicControl.SEPlay("CatArcher/arrow");
         You.Damage(null, InterimStr, Random.Range(0, 100) <= Me.Cri_P);
         yield return new WaitForSeconds(1.5f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>" + (num - You.HP) + "</color>傷害!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         Me.Over_T();
         Over_Trun(1f);
     }
@@ -98,7 +98,7 @@ public class isCatArcher : MonoBehaviour
         // Damage grows with how far the hero's gauge has filled, with a minimum of 1×. Player_Turn
         // 250 gives 2.5 times InterimStr.
         float Atk = InterimStr * Mathf.Max(1f, BattelControl.Player_Turn * 0.01f);
-        int num = You.HP;
+        int Your_Hp = You.HP;
         Me.Anim.Play("ATK", 0, 0f);
         m_Repel.gameObject.SetActive(value: true);
         yield return new WaitForSeconds(0.66f);
@@ -113,7 +113,7 @@ public class isCatArcher : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         LeanTween.moveLocalX(BattelControl.m_Player.isFight_Hero.gameObject, 0f, 0.1f);
         yield return new WaitForSeconds(1f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>逐退</color>，造成<color=#FF0000FF>擊退</color>與<color=#FF0000FF>" + (num - You.HP) + "</color>傷害!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>逐退</color>，造成<color=#FF0000FF>擊退</color>與<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         BattelControl.Map_B(mask: false);
         Me.Over_T();
         Over_Trun(0.7f);
@@ -124,7 +124,7 @@ public class isCatArcher : MonoBehaviour
         BattelControl.Map_B(mask: true);
         // There are 4 volleys of 2 hits at 0.5 each, so the move totals 4 times InterimStr.
         float new_A = InterimStr * 0.5f;
-        int num = You.HP;
+        int Your_Hp = You.HP;
         Me.Anim.Play("Rain", 0, 0f);
         yield return new WaitForSeconds(0.33f);
         for (int i = 0; i < 4; i++)
@@ -145,7 +145,7 @@ public class isCatArcher : MonoBehaviour
         You.LowDef = true;
         You.BuffRe();
         yield return new WaitForSeconds(1.8f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>機關連矢</color>，造成<color=#FF0000FF>破盾</color>與<color=#FF0000FF>" + (num - You.HP) + "</color>傷害!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>機關連矢</color>，造成<color=#FF0000FF>破盾</color>與<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         BattelControl.Map_B(mask: false);
         Me.Over_T();
         Over_Trun(0.8f);

@@ -85,7 +85,7 @@ public class isCatAssassin : MonoBehaviour
 
     private IEnumerator Normal_Atk()
     {
-        int num = You.HP;
+        int Your_Hp = You.HP;
         // The attack is four hits at a quarter strength each, with an independent crit roll per
         // hit, for 1 times InterimStr in total.
         float NewAtk = InterimStr * 0.25f;
@@ -101,7 +101,7 @@ public class isCatAssassin : MonoBehaviour
         }
 
         yield return new WaitForSeconds(1.5f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>" + (num - You.HP) + "</color>傷害!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         Me.Over_T();
         Over_Trun(1f);
     }

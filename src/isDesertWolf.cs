@@ -96,7 +96,7 @@ public class isDesertWolf : MonoBehaviour
         bool Crit = Random.Range(0, 100) <= Me.Cri_P;
         // HP is recorded before the hit so that the log line reports the damage actually taken,
         // after defence.
-        int num = You.HP;
+        int Your_Hp = You.HP;
         yield return new WaitForSeconds(0.5f);
         You.Damage(null, InterimStr, Crit);
         MusicControl.SEPlay("wolf_attack");
@@ -104,7 +104,7 @@ public class isDesertWolf : MonoBehaviour
         BattelControl.m_BattelNote.SaveDiary(
             Me.Name_Monster
             + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>"
-            + (num - You.HP)
+            + (Your_Hp - You.HP)
             + "</color>傷害!"
         );
         Me.Over_T();
@@ -117,7 +117,7 @@ public class isDesertWolf : MonoBehaviour
         BattelControl.Map_B(mask: true);
         // Subtracting 25 widens the crit window. Cri_P 10 passes on rolls 0 to 35, which is 36%.
         bool Crit = Random.Range(0, 100) - 25 <= Me.Cri_P;
-        int num = You.HP;
+        int Your_Hp = You.HP;
         // The effect object is switched off and then on again so that it restarts each time the
         // move is used.
         Clow.gameObject.SetActive(value: false);
@@ -142,7 +142,7 @@ public class isDesertWolf : MonoBehaviour
             BattelControl.m_BattelNote.SaveDiary(
                 Me.Name_Monster
                 + "對你施展<color=#A43BF2FF>撕裂</color>，獲得<color=#FF0000FF>鬥志</color>並造成<color=#FF0000FF>"
-                + (num - You.HP)
+                + (Your_Hp - You.HP)
                 + "</color>傷害!"
             );
         }
@@ -151,7 +151,7 @@ public class isDesertWolf : MonoBehaviour
             BattelControl.m_BattelNote.SaveDiary(
                 Me.Name_Monster
                 + "對你施展<color=#A43BF2FF>撕裂</color>，造成<color=#FF0000FF>"
-                + (num - You.HP)
+                + (Your_Hp - You.HP)
                 + "</color>傷害!"
             );
         }

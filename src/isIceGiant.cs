@@ -82,14 +82,14 @@ public class isIceGiant : MonoBehaviour
     private IEnumerator Normal_Atk()
     {
         Me.Anim.Play("Atk", 0, 0f);
-        int num = You.HP;
+        int Your_Hp = You.HP;
         // The normal attack ends with x 0.9, so even a plain hit shortens the next wait.
         bool Crit4 = Random.Range(0, 100) <= Me.Cri_P;
         yield return new WaitForSeconds(1f);
         MusicControl.SEPlay("w22");
         You.Damage(null, InterimStr, Crit4);
         yield return new WaitForSeconds(1.5f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>" + (num - You.HP) + "</color>傷害!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         Me.Over_T();
         Over_Trun(0.9f);
     }
@@ -98,7 +98,7 @@ public class isIceGiant : MonoBehaviour
     {
         Me.Anim.Play("Atk", 0, 0f);
         BattelControl.Map_B(mask: true);
-        int num = You.HP;
+        int Your_Hp = You.HP;
         // Crit is widened by 40. Cri_P 10 passes on rolls 0 to 50, which is 51%, and a crit also
         // stuns the hero.
         bool Crit5 = Random.Range(0, 100) - 40 <= Me.Cri_P;
@@ -117,7 +117,7 @@ public class isIceGiant : MonoBehaviour
             BattelControl.m_BattelNote.SaveDiary(
                 Me.Name_Monster
                 + "對你施展<color=#A43BF2FF>狂擊之拳</color>，造成<color=#FF0000FF>暈眩</color>與<color=#FF0000FF>"
-                + (num - You.HP)
+                + (Your_Hp - You.HP)
                 + "</color>傷害!"
             );
         }
@@ -127,7 +127,7 @@ public class isIceGiant : MonoBehaviour
             BattelControl.m_BattelNote.SaveDiary(
                 Me.Name_Monster
                 + "對你施展<color=#A43BF2FF>狂擊之拳</color>，造成<color=#FF0000FF>"
-                + (num - You.HP)
+                + (Your_Hp - You.HP)
                 + "</color>傷害!"
             );
         }
@@ -141,7 +141,7 @@ public class isIceGiant : MonoBehaviour
     private IEnumerator Skill_Wave()
     {
         // HP is recorded before both wave hits so that the log shows their combined damage.
-        int num = You.HP;
+        int Your_Hp = You.HP;
         Me.Anim.Play("Skill", 0, 0f);
         BattelControl.Map_B(mask: true);
         bool CC = Random.Range(0, 100) <= Me.Cri_P;
@@ -161,7 +161,7 @@ public class isIceGiant : MonoBehaviour
         You.Freeze = true;
         You.BuffRe();
         yield return new WaitForSeconds(1.5f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>霜凍衝擊波</color>，造成<color=#FF0000FF>緩速</color>與<color=#FF0000FF>" + (num - You.HP) + "</color>傷害!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>霜凍衝擊波</color>，造成<color=#FF0000FF>緩速</color>與<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         BattelControl.Map_B(mask: false);
         Me.Over_T();
         Over_Trun(1f);

@@ -94,12 +94,12 @@ public class isSnowWolf : MonoBehaviour
         // Crit passes on rolls 0 to Cri_P out of 0 to 99.
         bool Crit = Random.Range(0, 100) <= Me.Cri_P;
         // The HP snapshot makes the log show the real total loss.
-        int num = You.HP;
+        int Your_Hp = You.HP;
         yield return new WaitForSeconds(0.5f);
         You.Damage(null, InterimStr, Crit);
         MusicControl.SEPlay("wolf_attack");
         yield return new WaitForSeconds(0.8f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>" + (num - You.HP) + "</color>傷害!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>普通攻擊</color>，造成<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         Me.Over_T();
         Over_Trun(1f);
     }
@@ -167,7 +167,7 @@ public class isSnowWolf : MonoBehaviour
     private IEnumerator Skill_Howling()
     {
         // HP is taken before all three hits, so the log shows their combined damage.
-        int num = You.HP;
+        int Your_Hp = You.HP;
         Me.Anim.Play("Howling", 0, 0f);
         BattelControl.Map_B(mask: true);
         // Each hit rolls its own crit with a bonus of 33. Cri_P 10 passes on rolls 0 to 43, which
@@ -196,7 +196,7 @@ public class isSnowWolf : MonoBehaviour
         yield return new WaitForSeconds(0.4f);
         You.Damage(null, InterimStr * 0.7f, Crit_Up3);
         yield return new WaitForSeconds(1f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>吹雪</color>，造成<color=#FF0000FF>緩速</color>與<color=#FF0000FF>" + (num - You.HP) + "</color>傷害!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>吹雪</color>，造成<color=#FF0000FF>緩速</color>與<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         BattelControl.Map_B(mask: false);
         Me.Over_T();
         Over_Trun(0.8f);
@@ -206,7 +206,7 @@ public class isSnowWolf : MonoBehaviour
     {
         Me.Anim.Play("Atk", 0, 0f);
         BattelControl.Map_B(mask: true);
-        int num = You.HP;
+        int Your_Hp = You.HP;
         bool C2 = Random.Range(0, 100) <= Me.Cri_P;
         bool C3 = Random.Range(0, 100) <= Me.Cri_P;
         // A frozen hero takes twice the claw damage, 1.6 instead of 0.8 per hit, over two hits.
@@ -220,7 +220,7 @@ public class isSnowWolf : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         You.Damage(null, NewAtk, C3);
         yield return new WaitForSeconds(1f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>冰晶爪</color>，造成<color=#FF0000FF>" + (num - You.HP) + "</color>傷害!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>冰晶爪</color>，造成<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         BattelControl.Map_B(mask: false);
         Me.Over_T();
         Over_Trun(1f);
