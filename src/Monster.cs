@@ -119,7 +119,7 @@ public class Monster : MonoBehaviour
                 break;
 		}
 		//【怪物數值調整】遊戲使用數值 = 系統基礎數值 + (怪物加級數值 * Lv)	
-		HP = Mathf.CeilToInt(HP_Level * ((float)HP_Value + HP_Lv * PlayerPrefs.GetInt("Lv")));
+		HP = Mathf.CeilToInt(HP_Level * (HP_Value + HP_Lv * PlayerPrefs.GetInt("Lv")));
 		Str = Mathf.CeilToInt(Str_Level * (STR_Value + Str_Lv * PlayerPrefs.GetInt("Lv")));
 		Def = Mathf.CeilToInt(Def_Level * (DEF_Value + Def_Lv * PlayerPrefs.GetInt("Lv")));
 		Agi = Mathf.CeilToInt(Agi_Level * (AGI_Value + Agi_Lv * PlayerPrefs.GetInt("Lv")));
@@ -130,13 +130,13 @@ public class Monster : MonoBehaviour
 		{
 			case 1://簡易
 				// Example: Luk 20 gives a crit chance of 4 on easy, 6 on hard and 8 on nightmare.
-				Cri_P = (float)Luk * 0.2f;
+				Cri_P = Luk * 0.2f;
 				break;
 			case 2://困難
-				Cri_P = (float)Luk * 0.3f;
+				Cri_P = Luk * 0.3f;
 				break;
 			case 3://噩夢
-				Cri_P = (float)Luk * 0.4f;
+				Cri_P = Luk * 0.4f;
 				break;					
 		}
 	}
@@ -159,10 +159,10 @@ public class Monster : MonoBehaviour
 		Poison_Damege = Mathf.CeilToInt(MaxHP * 0.01f);
 		// Damage reduction is Def*0.06 / (5 + Def*0.06), so it stays below 1. Example: Def 50
 		// gives 3/8 = 0.375.
-		Defensive = ((float)Def * 0.06f)/(5f + (float)Def*0.06f);
+		Defensive = (Def * 0.06f)/(5f + Def*0.06f);
 		// This is the lowered-defence rate, using half the factor. Example: Def 50 gives 1.5/6.5,
 		// about 0.23.
-		Defensive_Half = ((float)Def * 0.03f)/(5f + (float)Def*0.03f);
+		Defensive_Half = (Def * 0.03f)/(5f + Def*0.03f);
 
 		LowDef = Freeze = Fight = false;
 		Silence = Poison = Afterimage = Dragon_Fire = GodShield = 0;
@@ -424,13 +424,11 @@ public class Monster : MonoBehaviour
 		if(GodShield > 0)
 		{
 			// GodShield removes a further 25% after defence.
-			int G = Mathf.CeilToInt(S * 0.75f * (1f - D_C));
-			return G;
+			return Mathf.CeilToInt(S * 0.75f * (1f - D_C));
 		}
 		else 
 		{
-			int S_2 = Mathf.CeilToInt(S * (1f - D_C));
-			return S_2;
+			return Mathf.CeilToInt(S * (1f - D_C));
 		}
 	}	
 

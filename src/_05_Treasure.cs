@@ -59,19 +59,18 @@ public class _05_Treasure : MonoBehaviour
     {
         // The integer Random.Range leaves out its upper bound, and the float one includes it.
         // Example: at Lv 0 the result is 20 to 41.
-        float R = Random.Range(20, 42 + (int)PlayerPrefs.GetInt("Lv") * 3) + (float)PlayerPrefs.GetInt("Lv") * Random.Range(19f, 25.1f);
+        float R = Random.Range(20, 42 + PlayerPrefs.GetInt("Lv") * 3) + PlayerPrefs.GetInt("Lv") * Random.Range(19f, 25.1f);
         // For a boss, the gold is multiplied by ceil(BossHP*0.1) - 3 + Lv*0.3.
-        if(MVP){R *= (Mathf.CeilToInt(PlayerPrefs.GetInt("BossHP") * 0.1f) - 3) + (float)PlayerPrefs.GetInt("Lv") * 0.3f;}
+        if(MVP){R *= (Mathf.CeilToInt(PlayerPrefs.GetInt("BossHP") * 0.1f) - 3) + PlayerPrefs.GetInt("Lv") * 0.3f;}
 
         if(isDouble)
         {
             // Doubling returns twice the last rolled gold. First_Gold is not changed.
-            int g = First_Gold*2;
-            return g;
+            return First_Gold*2;
         }
         else
         {
-            float Tp =  1f + (float)PlayerPrefs.GetInt("Talent6_Lv") * 0.02f;//天賦6 - 找寶石
+            float Tp =  1f + PlayerPrefs.GetInt("Talent6_Lv") * 0.02f;//天賦6 - 找寶石
             // At level 10 the talent gives 1.25 rather than the 1.20 from the formula.
             if(PlayerPrefs.GetInt("Talent6_Lv") == 10){Tp = 1.25f;}//滿等級
             int g = Mathf.CeilToInt(Tp * R);

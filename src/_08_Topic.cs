@@ -129,7 +129,7 @@ public class _08_Topic : MonoBehaviour
     public void ReTime() //刷新數值
     {
         // This is the fraction of time left. For example, 7.5 of 15 seconds gives a fill of 0.5.
-        Time_Img.fillAmount = isTime / (float)TimeMax;
+        Time_Img.fillAmount = isTime / TimeMax;
         Time_Text.text = "剩餘 " + isTime.ToString("0.00") + " 秒";
     }
 

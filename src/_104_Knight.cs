@@ -75,7 +75,7 @@ public class _104_Knight : MonoBehaviour {
         }
         // The button state looks one turn ahead: it is disabled when the next entry is a normal
         // attack.
-        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] == 0 ? false : true;
+        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0;
     }
 
 

@@ -67,7 +67,7 @@ public class _105_BeeQueen : MonoBehaviour {
             SkillOrder = 0;
         }
         // The button is disabled when the upcoming action is a normal attack.
-        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] == 0 ? false : true;
+        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0;
     }
     IEnumerator Normal_Atk()//小攻
     {

@@ -61,7 +61,7 @@ public class _106_WolfKing : MonoBehaviour {
         {
             SkillOrder = 0;
         }
-        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] == 0 ? false : true;
+        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0;
     }
     
     IEnumerator Normal_Atk()//小攻

@@ -59,7 +59,7 @@ public class _107_IceTitan : MonoBehaviour {
             SkillOrder = 0;
         }
         // The button is off when the following action is a normal attack.
-        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] == 0 ? false : true;
+        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0;
     }
 
 

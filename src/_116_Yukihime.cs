@@ -73,14 +73,14 @@ public class _116_Yukihime : MonoBehaviour
         }
         // Reads the entry after the advance, so the button reflects the next turn: enabled only
         // when a skill rather than a normal attack is coming.
-        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0 ? true : false;
+        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0;
     }
 
     IEnumerator Normal_Atk() {
         Me.Anim.Play("Skill2",0,0f);
         // HP is captured before any hit so the log line can report total damage as the difference.
         int Your_Hp = You.HP;
-        bool Cri = Random.Range(0, 100) <= Me.Cri_P ? true : false;
+        bool Cri = Random.Range(0, 100) <= Me.Cri_P;
         yield return new WaitForSeconds(0.35f);
         MusicControl.SEPlay("Yukihime/YH_HA");
         MusicControl.SEPlay("Yukihime/MMHIT");
@@ -110,7 +110,7 @@ public class _116_Yukihime : MonoBehaviour
         // Five hits at 0.8 each total 4 times InterimStr before crits, each hit rolling its own
         // crit.
         for(int x=0;x<5;x++) {
-            bool Cri = Random.Range(0, 100) <= Me.Cri_P ? true : false;
+            bool Cri = Random.Range(0, 100) <= Me.Cri_P;
             You.Damage(null,InterimStr * 0.8f,Cri);
             MusicControl.SEPlay("Yukihime/MMHIT");
             yield return new WaitForSeconds(0.3f);
@@ -140,7 +140,7 @@ public class _116_Yukihime : MonoBehaviour
         MusicControl.SEPlay("Magician/IceBreak");
         You.Damage("緩速",InterimStr * 0.7f,false);
         for(int x=1;x<4;x++) {
-            bool Cri = Random.Range(0, 100) <= Me.Cri_P ? true : false;
+            bool Cri = Random.Range(0, 100) <= Me.Cri_P;
             yield return new WaitForSeconds(0.2f);
             MusicControl.SEPlay("Magician/IceBreak");
             You.Damage(null,InterimStr * 0.6f,Cri);
@@ -166,7 +166,7 @@ public class _116_Yukihime : MonoBehaviour
         int YouSpeed = BattelControl.m_Player.isFight_Hero.Speed;
         // Damage scales with the player's speed: speed 40 gives 1 times InterimStr per hit, speed
         // 80 gives 2 times.
-        float SpeedAtk = (float)YouSpeed / 40f;
+        float SpeedAtk = YouSpeed / 40f;
         yield return new WaitForSeconds(0.3f);
         m_Water.gameObject.SetActive(true);
         MusicControl.SEPlay("Yukihime/Yuki_Water");
@@ -178,7 +178,7 @@ public class _116_Yukihime : MonoBehaviour
         LeanTween.moveLocalX(BattelControl.m_Player.isFight_Hero.gameObject, -1f, 0.6f);
 
         for(int x=0;x<3;x++) {
-            bool Cri = Random.Range(0, 100) <= Me.Cri_P ? true : false;
+            bool Cri = Random.Range(0, 100) <= Me.Cri_P;
             You.Damage(null,InterimStr * SpeedAtk,Cri);
             yield return new WaitForSeconds(0.25f);
         }
@@ -195,7 +195,7 @@ public class _116_Yukihime : MonoBehaviour
         int Your_Hp = You.HP;
         BattelControl.Map_B(true);
         Heart.gameObject.SetActive(false);
-        bool Cri = Random.Range(0, 100) <= Me.Cri_P ? true : false;
+        bool Cri = Random.Range(0, 100) <= Me.Cri_P;
         yield return new WaitForSeconds(0.4f);
         Heart.gameObject.SetActive(true);
         MusicControl.SEPlay("Yukihime/123");
@@ -224,7 +224,7 @@ public class _116_Yukihime : MonoBehaviour
     /// Lower x values are used after the stronger actions.
     /// </summary>
     public void Over_Trun(float x) {
-        Me.Speed = Mathf.CeilToInt((float)Me.Agi * x);
+        Me.Speed = Mathf.CeilToInt(Me.Agi * x);
         BattelControl.Monster_Turn = 0;
         BattelControl.Full_Goal = false;
         // A monster stun is cleared once the monster's action ends, together with its indicator.

@@ -55,7 +55,7 @@ public class _117_Demona : MonoBehaviour
         if (SkillOrder >= SkillTable.Length) {
             SkillOrder = 0;
         }
-        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0 ? true : false;
+        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0;
     }
 
     IEnumerator Normal_Atk() {
@@ -67,7 +67,7 @@ public class _117_Demona : MonoBehaviour
         int Your_Hp = You.HP;
         yield return new WaitForSeconds(0.51f);
         for(int x=0;x<3;x++) {
-            You.Damage(null,NewAtk,UnityEngine.Random.Range(0, 100) <= Me.Cri_P ? true : false);
+            You.Damage(null,NewAtk,UnityEngine.Random.Range(0, 100) <= Me.Cri_P);
             yield return new WaitForSeconds(0.12f);
         }
         
@@ -84,10 +84,10 @@ public class _117_Demona : MonoBehaviour
         Go.gameObject.SetActive(false);
         // Subtracting 30 from the roll raises the crit chance by 30 points for the final chain
         // hit.
-        bool Cri = UnityEngine.Random.Range(0, 100) - 30 <= Me.Cri_P ? true : false;
+        bool Cri = UnityEngine.Random.Range(0, 100) - 30 <= Me.Cri_P;
         // The ratio is capped at 0.3 times the current HP fraction, so at low HP the hits get
         // weaker: at 20% HP each hit is 0.2 times InterimStr.
-        float NewAtk = InterimStr * Mathf.Min(0.3f,(float)Your_Hp / (float)You.MaxHP);
+        float NewAtk = InterimStr * Mathf.Min(0.3f,(float)Your_Hp / You.MaxHP);
         Go.gameObject.SetActive(true);
         yield return new WaitForSeconds(0.15f);
         You.Damage(null,NewAtk,false);
@@ -114,7 +114,7 @@ public class _117_Demona : MonoBehaviour
         Me.Anim.Play("Skill1", 0, 0f);
         int Your_Hp = You.HP;
         // Poison length grows with hero Atk: Atk 42 gives 5 + ceil(4.2) = 10 turns.
-        int PoisonT = 5 + Mathf.CeilToInt((float)BattelControl.m_Player.isFight_Hero.Atk * 0.1f);
+        int PoisonT = 5 + Mathf.CeilToInt(BattelControl.m_Player.isFight_Hero.Atk * 0.1f);
         BattelControl.Map_B(true);
         m_Virus.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.5f);
@@ -125,7 +125,7 @@ public class _117_Demona : MonoBehaviour
         MusicControl.SEPlay("Demona/D_HA2");
         float NewAtk = InterimStr * 0.6f;
         for(int x=0;x<4;x++) {
-            bool Cri = Random.Range(0, 100) <= Me.Cri_P ? true : false;
+            bool Cri = Random.Range(0, 100) <= Me.Cri_P;
             You.Damage(null,NewAtk,Cri);
             yield return new WaitForSeconds(0.3f);
         }
@@ -200,7 +200,7 @@ public class _117_Demona : MonoBehaviour
     }
 
     public void Over_Trun(float x) {
-        Me.Speed = Mathf.CeilToInt((float)Me.Agi * x);
+        Me.Speed = Mathf.CeilToInt(Me.Agi * x);
         BattelControl.Monster_Turn = 0;
         BattelControl.Full_Goal = false;
         if (BattelControl.isMonster_Stun)

@@ -21,7 +21,7 @@ public class _118_Coward : MonoBehaviour
         You = BattelControl.m_Player;
         // Damage is the larger of 3% of the player's current HP and Str: 1000 HP with Str 20 gives
         // 30 per hit, times three hits.
-        InterimStr = Mathf.Max(You.HP * 0.03f, (float)Me.Str);
+        InterimStr = Mathf.Max(You.HP * 0.03f, Me.Str);
         
         StartCoroutine(Normal_Atk());
     }
@@ -33,7 +33,7 @@ public class _118_Coward : MonoBehaviour
         int Your_Hp = You.HP;
         yield return new WaitForSeconds(0.51f);
         for(int x=0;x<3;x++) {
-            You.Damage(null,InterimStr,UnityEngine.Random.Range(0, 100) <= Me.Cri_P ? true : false);
+            You.Damage(null,InterimStr,UnityEngine.Random.Range(0, 100) <= Me.Cri_P);
             yield return new WaitForSeconds(0.12f);
         }
         
@@ -44,7 +44,7 @@ public class _118_Coward : MonoBehaviour
     }
 
     public void Over_Trun(float x) {
-        Me.Speed = Mathf.CeilToInt((float)Me.Agi * x);
+        Me.Speed = Mathf.CeilToInt(Me.Agi * x);
         BattelControl.Monster_Turn = 0;
         BattelControl.Full_Goal = false;
         if (BattelControl.isMonster_Stun)

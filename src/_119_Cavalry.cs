@@ -51,7 +51,7 @@ public class _119_Cavalry : MonoBehaviour
         if (SkillOrder >= SkillTable.Length) {
             SkillOrder = 0;
         }
-        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0 ? true : false;
+        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0;
     }
 
     IEnumerator Normal_Atk() {
@@ -68,7 +68,7 @@ public class _119_Cavalry : MonoBehaviour
         MusicControl.SEPlay("Warrior/WATK");
         
         for(int DD=0; DD < DDD; DD++) {
-            You.Damage(null,newATK,UnityEngine.Random.Range(0, 100) <= Me.Cri_P ? true : false);
+            You.Damage(null,newATK,UnityEngine.Random.Range(0, 100) <= Me.Cri_P);
             yield return new WaitForSeconds(0.1f);
         }
         yield return new WaitForSeconds(1.4f);
@@ -106,9 +106,9 @@ public class _119_Cavalry : MonoBehaviour
         MusicControl.SEPlay("SkullSoldier/SSD");
         // The stun lands when a roll of 0 to 99 beats hero Def; Def 99 or more always blocks it,
         // and Def 30 gives a 69% chance.
-        bool S = UnityEngine.Random.Range(0, 100) > You.isFight_Hero.Def ? true : false;
+        bool S = UnityEngine.Random.Range(0, 100) > You.isFight_Hero.Def;
         if (S) {
-            You.Damage("暈眩",InterimStr * 2.4f,UnityEngine.Random.Range(0, 100) <= Me.Cri_P ? true : false);
+            You.Damage("暈眩",InterimStr * 2.4f,UnityEngine.Random.Range(0, 100) <= Me.Cri_P);
             // The stun flag is set after the damage call, so it stays set even if Damage touches
             // other states.
             BattelControl.isPlayer_Stun = true;
@@ -118,7 +118,7 @@ public class _119_Cavalry : MonoBehaviour
             	"<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         }
         else {
-            You.Damage(null,InterimStr * 1.5f,UnityEngine.Random.Range(0, 100) <= Me.Cri_P ? true : false);
+            You.Damage(null,InterimStr * 1.5f,UnityEngine.Random.Range(0, 100) <= Me.Cri_P);
             BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>盾擊</color>，造成<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
         }
         SLSD.gameObject.SetActive(true);
@@ -129,7 +129,7 @@ public class _119_Cavalry : MonoBehaviour
     }
 
     public void Over_Trun(float x) {
-        Me.Speed = Mathf.CeilToInt((float)Me.Agi * x);
+        Me.Speed = Mathf.CeilToInt(Me.Agi * x);
         BattelControl.Monster_Turn = 0;
         BattelControl.Full_Goal = false;
         if (BattelControl.isMonster_Stun)

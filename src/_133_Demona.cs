@@ -91,7 +91,7 @@ public class _133_Demona : MonoBehaviour
         }
         // Looks one move ahead: the next-attack button is disabled when the upcoming move is a
         // normal attack (0).
-        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] == 0 ? false : true;
+        BattelControl.m_NextAttack.interactable = SkillTable[SkillOrder] != 0;
     }
 
 	///<summary>

@@ -155,7 +155,7 @@ public class isCatAssassin : MonoBehaviour
 
     public void Over_Trun(float x)
     {
-        Me.Speed = Mathf.CeilToInt((float)Me.Agi * x);
+        Me.Speed = Mathf.CeilToInt(Me.Agi * x);
         BattelControl.Monster_Turn = 0f;
         BattelControl.Full_Goal = false;
         if (BattelControl.isMonster_Stun)

@@ -226,7 +226,7 @@ public class isDesertWolf : MonoBehaviour
     public void Over_Trun(float x)
     {
         // The next wait scales with the move: Agi 15 with x 0.9 gives 13.5, which rounds up to 14.
-        Me.Speed = Mathf.CeilToInt((float)Me.Agi * x);
+        Me.Speed = Mathf.CeilToInt(Me.Agi * x);
         BattelControl.Monster_Turn = 0f;
         BattelControl.Full_Goal = false;
         // Any stun on the monster is cleared once the monster has taken its turn.

@@ -170,7 +170,7 @@ public class isIceGiant : MonoBehaviour
     public void Over_Trun(float x)
     {
         // Example: Agi 20 with x 1 gives a Speed of 20.
-        Me.Speed = Mathf.CeilToInt((float)Me.Agi * x);
+        Me.Speed = Mathf.CeilToInt(Me.Agi * x);
         BattelControl.Monster_Turn = 0f;
         BattelControl.Full_Goal = false;
         if (BattelControl.isMonster_Stun)

@@ -219,7 +219,7 @@ public class isMagician : MonoBehaviour {
 		// halves to 125 and goes to -70.
 		GameControl.BT.Monster_Turn = GameControl.BT.Monster_Turn * 0.5f;
 		float M_x;
-		M_x = -140 + ((float)GameControl.BT.Monster_Turn / 500.0f) * 280;
+		M_x = -140 + (GameControl.BT.Monster_Turn / 500.0f) * 280;
 		LeanTween.moveLocalX (GameControl.BT.SpeedBar_Monster, M_x, 0.8f);
 
 		You.BuffRe ();

@@ -219,14 +219,12 @@ public class isPlayer_All : MonoBehaviour
         if (GodShield > 0) //加防禦力
         {
             float f = Random.Range(0.45f, 0.6f);
-            int a = Mathf.CeilToInt(S * f * (1f - DEF)) ;
-            return a;
+            return Mathf.CeilToInt(S * f * (1f - DEF));
         }
         else
         {
             float f = Random.Range(0.9f, 1.2f);
-            int a = Mathf.CeilToInt(S * f * (1f - DEF));
-            return a;
+            return Mathf.CeilToInt(S * f * (1f - DEF));
         }
     }
     /// <summary>

@@ -228,7 +228,7 @@ public class isSnowWolf : MonoBehaviour
 
     public void Over_Trun(float x)
     {
-        Me.Speed = Mathf.CeilToInt((float)Me.Agi * x);
+        Me.Speed = Mathf.CeilToInt(Me.Agi * x);
         // Resets the monster's turn gauge so the next turn starts from empty.
         BattelControl.Monster_Turn = 0f;
         BattelControl.Full_Goal = false;

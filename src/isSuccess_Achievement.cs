@@ -57,7 +57,7 @@ public class isSuccess_Achievement : MonoBehaviour {
 		int y = 40 + PlayerPrefs.GetInt ("Talent"+Number+"_Lv") * 15;
 
 		//升級按鈕的顯示用.
-		Upgrade_Btn.interactable = PlayerPrefs.GetInt ("Correct") >= y ? true : false;
+		Upgrade_Btn.interactable = PlayerPrefs.GetInt ("Correct") >= y;
 			Upgrade_Money.text = string.Empty + y;
 
 	}

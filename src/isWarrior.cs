@@ -161,7 +161,7 @@ public class isWarrior : MonoBehaviour {
         bool C = Random.Range(0, 100) <= Me.Cri_P;
         // The second term grows with missing HP: at half HP it adds InterimStr*6, at full HP
         // nothing.
-        float NewAtk = (((You.Def + InterimStr) * 4f) + (InterimStr * 12.0f * (1 -( (float)this.Player.HP / (float)this.Player.MaxHP)))) * isPercentage;
+        float NewAtk = (((You.Def + InterimStr) * 4f) + (InterimStr * 12.0f * (1 -( (float)this.Player.HP / this.Player.MaxHP)))) * isPercentage;
       
 		BattelControl.Map_B(true);
 
