@@ -152,14 +152,14 @@ public class GameControl : MonoBehaviour {
         Interpretation_Black.gameObject.SetActive(false);
     }
 
-    public void isCommentary(string x, string y, string z,  string Number) {
+    public void isCommentary(string Title, string Article, string Annotation, string Number) {
         // The sprite path is "Image/" plus Number under Resources; when nothing loads, the sprite
         // is simply set to null.
         Sprite _Sprite = Resources.Load<Sprite>("Image/" + Number);
         Commentary_Image.sprite = _Sprite;
-        Commentary_Title.text = x;
-        Commentary_Article.text = y;
-        Commentary_Annotation.text = z;
+        Commentary_Title.text = Title;
+        Commentary_Article.text = Article;
+        Commentary_Annotation.text = Annotation;
         Commentary_windows.gameObject.SetActive(true);
         MusicControl.SEPlay("Touch2");
     }

@@ -68,13 +68,13 @@ public class _04_MusicControl : MonoBehaviour {
         voiceCoin[0].Play();
     }
 
-    public void SEPlay(string yy) {
+    public void SEPlay(string Clip_Name) {
         // Clips are loaded by name from Resources/SE on every call.
-        Music[1] = (AudioClip)Resources.Load("SE/" + yy);
+        Music[1] = (AudioClip)Resources.Load("SE/" + Clip_Name);
         voiceCoin[1].PlayOneShot(Music[1]);
     }
-    public void VocalsPlay(string zz) {
-        Music[2] = (AudioClip)Resources.Load("Meow/" + zz);
+    public void VocalsPlay(string Clip_Name) {
+        Music[2] = (AudioClip)Resources.Load("Meow/" + Clip_Name);
         voiceCoin[2].PlayOneShot(Music[2]);
     }
 }

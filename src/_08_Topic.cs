@@ -134,9 +134,9 @@ public class _08_Topic : MonoBehaviour
     }
 
     //題目：題目主腳本
-    public void isTestAwake(int x, int p) //題庫
+    public void isTestAwake(int Skill_Number, int Damage) //題庫
     {
-        isSkill_Number = x; //取得技能面板編號
+        isSkill_Number = Skill_Number; //取得技能面板編號
         
         // Hero 5 uses two-choice questions, so the third option is hidden and the other two are
         // spaced apart. Hero 4 and the other heroes use three options.
@@ -173,7 +173,7 @@ public class _08_Topic : MonoBehaviour
             isTest_Father[2].gameObject.SetActive(true);
         }
 
-        Scoreboard.ReScore(p); //最高集氣值 = ２００ 幾格
+        Scoreboard.ReScore(Damage); //最高集氣值 = ２００ 幾格
 
         isTestBegins(); //開始測驗
 

@@ -175,10 +175,10 @@ public class _113_BeeQueen : MonoBehaviour {
 			yield return new WaitForSeconds(0.9f);
 		}
 		Me.Damage(null, -Me.Poison_Damege, false);
-		int CC = Mathf.CeilToInt(Me.Poison_Damege*6f);
+		int Cure = Mathf.CeilToInt(Me.Poison_Damege*6f);
 
 		yield return new WaitForSeconds(1.3f);
-		BattelControl.m_BattelNote.SaveDiary($"{Me.Name_Monster}施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>{CC}</color>生命!");
+		BattelControl.m_BattelNote.SaveDiary($"{Me.Name_Monster}施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>{Cure}</color>生命!");
 
 		BattelControl.Map_B(false);
 		Me.Over_T();

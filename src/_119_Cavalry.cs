@@ -60,14 +60,14 @@ public class _119_Cavalry : MonoBehaviour
         int Your_Hp = You.HP;
         //特別招數 
         YouPos = BattelControl.SpeedBar_Player.transform.localPosition.x;
-        int DDD = 2;
+        int Hits = 2;
         if (YouPos < 0) {
-            DDD = 3;
+            Hits = 3;
         }
         yield return new WaitForSeconds(0.5f);
         MusicControl.SEPlay("Warrior/WATK");
         
-        for(int DD=0; DD < DDD; DD++) {
+        for(int Hit=0; Hit < Hits; Hit++) {
             You.Damage(null,newATK,UnityEngine.Random.Range(0, 100) <= Me.Cri_P);
             yield return new WaitForSeconds(0.1f);
         }
@@ -85,13 +85,13 @@ public class _119_Cavalry : MonoBehaviour
         m_Shield.gameObject.SetActive(true);
         // Random.Range with int bounds leaves out the upper bound, so the shield lasts 1 to 3
         // turns.
-        int SS = UnityEngine.Random.Range(1,4);
-        Me.GodShield = SS;
+        int Shield_Turns = UnityEngine.Random.Range(1,4);
+        Me.GodShield = Shield_Turns;
         Me.BuffRe();
         MusicControl.SEPlay("GodShield");
         
         yield return new WaitForSeconds(1.4f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>堅盾防禦</color>，獲得<color=#FF0000FF>堅盾</color>" + SS + "回合!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>堅盾防禦</color>，獲得<color=#FF0000FF>堅盾</color>" + Shield_Turns + "回合!");
         BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(1.1f);

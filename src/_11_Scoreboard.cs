@@ -18,9 +18,9 @@ public class _11_Scoreboard : MonoBehaviour
     }
 
     //技能的基本集氣值
-    public void ReScore(int p)
+    public void ReScore(int Damage)
     {
-        New_Atk = p;
+        New_Atk = Damage;
     }
 
     //開場進場

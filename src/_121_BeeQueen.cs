@@ -200,9 +200,9 @@ public class _121_BeeQueen : MonoBehaviour
 		}
 		Me.Damage (null, -Me.Poison_Damege, false);
 		// The logged heal is computed as six times Poison_Damege, not read from the HP change.
-		int CC = Mathf.CeilToInt(Me.Poison_Damege * 6);
+		int Cure = Mathf.CeilToInt(Me.Poison_Damege * 6);
 		yield return new WaitForSeconds (1.3f);
-		BattelControl.m_BattelNote.SaveDiary (Me.Name_Monster + "施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>" + CC + "</color>生命!");
+		BattelControl.m_BattelNote.SaveDiary (Me.Name_Monster + "施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>" + Cure + "</color>生命!");
 		BattelControl.Map_B (false);
 		Me.Over_T ();
 		Over_Trun (0.8f);

@@ -190,9 +190,9 @@ public class _124_BeeQueen : MonoBehaviour
         }
         Me.Damage(null, -Me.Poison_Damege, false);
         // The number in the diary is figured separately as ceil(Poison_Damege × 6), one per heal.
-        int CC = Mathf.CeilToInt(Me.Poison_Damege * 6);
+        int Cure = Mathf.CeilToInt(Me.Poison_Damege * 6);
         yield return new WaitForSeconds(1.3f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>" + CC + "</color>生命!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>" + Cure + "</color>生命!");
         BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(0.8f);

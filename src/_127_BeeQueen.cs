@@ -191,9 +191,9 @@ public class _127_BeeQueen : MonoBehaviour
         }
         Me.Damage(null,-Me.Poison_Damege,false);
         // The amount written to the log is Poison_Damege × 5, rounded up, one per heal.
-        int CC = Mathf.CeilToInt(Me.Poison_Damege * 5);
+        int Cure = Mathf.CeilToInt(Me.Poison_Damege * 5);
         yield return new WaitForSeconds(1.3f);  
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster+"施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>" + CC + "</color>生命!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster+"施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>" + Cure + "</color>生命!");
         BattelControl.Map_B(false); 
         Me.Over_T();
         Over_Trun(0.8f);

@@ -192,10 +192,10 @@ public class _131_BeeQueen : MonoBehaviour
             yield return new WaitForSeconds(1.2f);
         }
         Me.Damage(null, -Me.Poison_Damege, false);
-        int CC = Mathf.CeilToInt(Me.Poison_Damege * 5);
+        int Cure = Mathf.CeilToInt(Me.Poison_Damege * 5);
         yield return new WaitForSeconds(1.3f);
         BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>蜂王蜜</color>，恢復<color=#FF0000FF>"
-                                             + CC + "</color>生命!");
+                                             + Cure + "</color>生命!");
         BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(0.8f);

@@ -197,9 +197,9 @@ public class isPlayQueen : MonoBehaviour
             SkillHappy.gameObject.SetActive(true);
         }
         // The log shows eight times Poison_Damege, not a measured HP change.
-        int CC = Mathf.CeilToInt(Player.Poison_Damege * 8);
+        int Cure = Mathf.CeilToInt(Player.Poison_Damege * 8);
         yield return new WaitForSeconds(1.3f); //結束動作緩衝
-        BattelControl.m_BattelNote.SaveDiary("女王蜂施展<color=#314FDFFF>蜂王蜜</color>，恢復<color=#FF0000FF>" + CC + "</color>生命!");
+        BattelControl.m_BattelNote.SaveDiary("女王蜂施展<color=#314FDFFF>蜂王蜜</color>，恢復<color=#FF0000FF>" + Cure + "</color>生命!");
         BattelControl.Map_B(false); //關閉黑幕
         Player.Over_T(); //計算中毒日
         if (isBuff == 0)

@@ -75,15 +75,15 @@ public class isSkullLancer : MonoBehaviour
         int Your_Hp = You.HP;//取得自己HP
         // Player speed marker position decides hit count; left of x 0 gives 3 hits, otherwise 2.
         YouPos = BattelControl.SpeedBar_Player.transform.localPosition.x;
-        int DDD = 2;
+        int Hits = 2;
         //此時速度是否在辣椒左邊
         if (YouPos < 0)
         {
-            DDD = 3;
+            Hits = 3;
         }
         yield return new WaitForSeconds(0.5f);//停止一段時間
         MusicControl.SEPlay("Warrior/WATK");
-        for (int DD = 0; DD < DDD; DD++)
+        for (int Hit = 0; Hit < Hits; Hit++)
         {
             You.Damage(null, newATK, (Random.Range(0, 100) <= Me.Cri_P));
             yield return new WaitForSeconds(0.1f);//停止一段時間
@@ -106,11 +106,11 @@ public class isSkullLancer : MonoBehaviour
         yield return new WaitForSeconds(0.5f);//停止一段時間
         m_Shield.gameObject.SetActive(true);//盾牌開啟
         //獲得堅盾
-        int SS = Random.Range(1, 3);
-        Me.GodShield = SS; Me.BuffRe();//重置數值 
+        int Shield_Turns = Random.Range(1, 3);
+        Me.GodShield = Shield_Turns; Me.BuffRe();//重置數值 
         MusicControl.SEPlay("GodShield");//音樂
         yield return new WaitForSeconds(1.4f);//停止一段時間
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>堅盾防禦</color>，獲得<color=#FF0000FF>堅盾</color>" + SS + "回合!");
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>堅盾防禦</color>，獲得<color=#FF0000FF>堅盾</color>" + Shield_Turns + "回合!");
         BattelControl.Map_B(false);//關閉地板
         Me.Over_T();//扣除加速狀態        
         //回合結束

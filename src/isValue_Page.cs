@@ -293,17 +293,17 @@ public class isValue_Page : MonoBehaviour
 
     }
     /// <summary>
-    /// z = 0 picks the hero's normal attack; 1 to 3 picks a skill. Title and content sit in
-    /// adjacent entries, so each block of 6 holds a title at Language_Type and its content one
+    /// Skill_Index = 0 picks the hero's normal attack; 1 to 3 picks a skill. Title and content sit
+    /// in adjacent entries, so each block of 6 holds a title at Language_Type and its content one
     /// entry later.
     /// </summary>
-    public void Display_Value(int z)
+    public void Display_Value(int Skill_Index)
     {
         int hero = Player_Number;
         string title = string.Empty;
         string content = string.Empty;
 
-        if (z == 0)
+        if (Skill_Index == 0)
         {
             title = Language.Skill_0_Description[((hero - 1) * 6) + Language_Type];
             content = Language.Skill_0_Description[((hero - 1) * 6) + 1 + Language_Type];
@@ -313,30 +313,30 @@ public class isValue_Page : MonoBehaviour
             switch (hero)
             {
                 case 1:
-                    title = Language.Skill_1_Description[((z - 1) * 6) + Language_Type];
-                    content = Language.Skill_1_Description[((z - 1) * 6) + 1 + Language_Type];
+                    title = Language.Skill_1_Description[((Skill_Index - 1) * 6) + Language_Type];
+                    content = Language.Skill_1_Description[((Skill_Index - 1) * 6) + 1 + Language_Type];
                     break;
                 case 2:
-                    title = Language.Skill_2_Description[((z - 1) * 6) + Language_Type];
-                    content = Language.Skill_2_Description[((z - 1) * 6) + 1 + Language_Type];
+                    title = Language.Skill_2_Description[((Skill_Index - 1) * 6) + Language_Type];
+                    content = Language.Skill_2_Description[((Skill_Index - 1) * 6) + 1 + Language_Type];
                     break;
                 case 3:
-                    title = Language.Skill_3_Description[((z - 1) * 6) + Language_Type];
-                    content = Language.Skill_3_Description[((z - 1) * 6) + 1 + Language_Type];
+                    title = Language.Skill_3_Description[((Skill_Index - 1) * 6) + Language_Type];
+                    content = Language.Skill_3_Description[((Skill_Index - 1) * 6) + 1 + Language_Type];
                     break;
                 case 4:
-                    title = Language.Skill_4_Description[((z - 1) * 6) + Language_Type];
-                    content = Language.Skill_4_Description[((z - 1) * 6) + 1 + Language_Type];
+                    title = Language.Skill_4_Description[((Skill_Index - 1) * 6) + Language_Type];
+                    content = Language.Skill_4_Description[((Skill_Index - 1) * 6) + 1 + Language_Type];
                     break;
                 case 5:
-                    title = Language.Skill_5_Description[((z - 1) * 6) + Language_Type];
-                    content = Language.Skill_5_Description[((z - 1) * 6) + 1 + Language_Type];
+                    title = Language.Skill_5_Description[((Skill_Index - 1) * 6) + Language_Type];
+                    content = Language.Skill_5_Description[((Skill_Index - 1) * 6) + 1 + Language_Type];
                     break;
             }
         }
 
-        // Icon path uses the same hero * 10 + z numbering as the skill images.
-        GameControl.isCommentary( "技能說明",title, content, "skill/skill"+((hero * 10) + z));
+        // Icon path uses the same hero * 10 + Skill_Index numbering as the skill images.
+        GameControl.isCommentary( "技能說明",title, content, "skill/skill"+((hero * 10) + Skill_Index));
 
     }
 
