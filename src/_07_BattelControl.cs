@@ -946,11 +946,11 @@ public class _07_BattelControl : MonoBehaviour {
                 GrayChange.grayScaleAmount = x * 0.2f;
                 yield return new WaitForSeconds(0.1f);
             }
-            int CA = Win_Obj.GetComponent<isSettlement>().Scoreboard.Correct_Answer;
-            Lose_Correct.text = "3.本次戰鬥共答對 " + CA + " 題！";
+            int Correct_Answer = Win_Obj.GetComponent<isSettlement>().Scoreboard.Correct_Answer;
+            Lose_Correct.text = "3.本次戰鬥共答對 " + Correct_Answer + " 題！";
             yield return new WaitForSeconds(0.2f);
             // Correct answers from a lost battle are still added to the saved running total.
-            PlayerPrefs.SetInt("Correct", PlayerPrefs.GetInt("Correct") + CA);
+            PlayerPrefs.SetInt("Correct", PlayerPrefs.GetInt("Correct") + Correct_Answer);
             Lose_Declaration.gameObject.SetActive(true);
             print("戰敗...");
         }

@@ -119,11 +119,11 @@ public class _107_IceTitan : MonoBehaviour {
         MusicControl.SEPlay("GodShield");
         // Range with int arguments excludes the upper bound, so the shield lasts 2 or 3 turns, and
         // the log reports the rolled value.
-        int GS = Random.Range(2, 4);
-        Me.GodShield = GS;
+        int Shield_Turns = Random.Range(2, 4);
+        Me.GodShield = Shield_Turns;
         Me.BuffRe();
         yield return new WaitForSeconds(1.5f);
-        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>冰霜護甲</color>，" + "獲得<color=#FF0000FF>堅盾</color>" + GS + "回合!");//日誌  
+        BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "施展<color=#A43BF2FF>冰霜護甲</color>，" + "獲得<color=#FF0000FF>堅盾</color>" + Shield_Turns + "回合!");//日誌  
         BattelControl.Map_B(false);
         Me.Over_T();                      //回合結束，把時間歸零
         Over_Trun(0.9f);

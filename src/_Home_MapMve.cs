@@ -31,7 +31,7 @@ public class _Home_MapMve : MonoBehaviour {
     [Header("【地圖變化】")]
     public SpriteRenderer[] m_Man = new SpriteRenderer[4];
     Color OpenColor = new Color(1, 1, 1, 1);
-    Color ColosColor = new Color(1, 1, 1, 0);
+    Color CloseColor = new Color(1, 1, 1, 0);
 
     private void Awake()
     {
@@ -129,7 +129,7 @@ public class _Home_MapMve : MonoBehaviour {
             else
             {
                 //讓地圖慢慢關閉
-                LeanTween.color(m_Man[a].gameObject, ColosColor, 1);
+                LeanTween.color(m_Man[a].gameObject, CloseColor, 1);
             }
         }
     }

@@ -22,11 +22,11 @@ public class isCatArcher : MonoBehaviour
     /// <summary>
     /// The entries are 0 for the normal attack, 1 for Repel and 2 for Rain.
     /// </summary>
-    private int[] SkillTable = new int[9] { 0, 0, 1, 0, 2, 0, 1, 0, 2 };
+    private int[] SkillTable = new int[] { 0, 0, 1, 0, 2, 0, 1, 0, 2 };
 
     public void isReset()
     {
-        Me = base.gameObject.GetComponent<Monster>();
+        Me = gameObject.GetComponent<Monster>();
         BattelControl = Me.BattelControl;
         MusicControl = Me.GameControl.MusicControl;
     }
@@ -92,15 +92,15 @@ public class isCatArcher : MonoBehaviour
 
     private IEnumerator Skill_Repel()
     {
-        BattelControl.Map_B(mask: true);
-        m_Repel.gameObject.SetActive(value: false);
+        BattelControl.Map_B(true);
+        m_Repel.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.2f);
         // Damage grows with how far the hero's gauge has filled, with a minimum of 1×. Player_Turn
         // 250 gives 2.5 times InterimStr.
         float Atk = InterimStr * Mathf.Max(1f, BattelControl.Player_Turn * 0.01f);
         int Your_Hp = You.HP;
         Me.Anim.Play("ATK", 0, 0f);
-        m_Repel.gameObject.SetActive(value: true);
+        m_Repel.gameObject.SetActive(true);
         yield return new WaitForSeconds(0.66f);
         MusicControl.SEPlay("CatArcher/arrow");
         You.Damage("擊退", Atk, Random.Range(0, 100) <= Me.Cri_P);
@@ -114,14 +114,14 @@ public class isCatArcher : MonoBehaviour
         LeanTween.moveLocalX(BattelControl.m_Player.isFight_Hero.gameObject, 0f, 0.1f);
         yield return new WaitForSeconds(1f);
         BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>逐退</color>，造成<color=#FF0000FF>擊退</color>與<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
-        BattelControl.Map_B(mask: false);
+        BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(0.7f);
     }
 
     private IEnumerator Skill_Rain()
     {
-        BattelControl.Map_B(mask: true);
+        BattelControl.Map_B(true);
         // There are 4 volleys of 2 hits at 0.5 each, so the move totals 4 times InterimStr.
         float new_A = InterimStr * 0.5f;
         int Your_Hp = You.HP;
@@ -146,7 +146,7 @@ public class isCatArcher : MonoBehaviour
         You.BuffRe();
         yield return new WaitForSeconds(1.8f);
         BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>機關連矢</color>，造成<color=#FF0000FF>破盾</color>與<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
-        BattelControl.Map_B(mask: false);
+        BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(0.8f);
     }

@@ -30,11 +30,11 @@ public class isCatAssassin : MonoBehaviour
     /// <summary>
     /// The entries are 0 for the normal attack and 1 for Cat Grass.
     /// </summary>
-    private int[] SkillTable = new int[5] { 0, 1, 0, 1, 0 };
+    private int[] SkillTable = new int[] { 0, 1, 0, 1, 0 };
 
     public void isReset()
     {
-        Me = base.gameObject.GetComponent<Monster>();
+        Me = gameObject.GetComponent<Monster>();
         BattelControl = Me.BattelControl;
         MusicControl = Me.GameControl.MusicControl;
         Lasting = 0;
@@ -90,10 +90,10 @@ public class isCatAssassin : MonoBehaviour
         // hit, for 1 times InterimStr in total.
         float NewAtk = InterimStr * 0.25f;
         Me.Anim.Play("ATK", 0, 0f);
-        CA_T_SE.gameObject.SetActive(value: false);
+        CA_T_SE.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.4f);
         MusicControl.SEPlay("CatAssassin/CA_NA");
-        CA_T_SE.gameObject.SetActive(value: true);
+        CA_T_SE.gameObject.SetActive(true);
         for (int i = 0; i < 4; i++)
         {
             You.Damage(null, NewAtk, Random.Range(0, 100) <= Me.Cri_P);
@@ -109,12 +109,12 @@ public class isCatAssassin : MonoBehaviour
     private IEnumerator Skill_CatGrass()
     {
         Me.Anim.Play("Skill", 0, 0f);
-        BattelControl.Map_B(mask: true);
+        BattelControl.Map_B(true);
         // Range(0, 100) <= 25 passes on 26 of 100 rolls.
         bool Di = Random.Range(0, 100) <= 25;
-        CA_G.gameObject.SetActive(value: false);
+        CA_G.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.4f);
-        CA_G.gameObject.SetActive(value: true);
+        CA_G.gameObject.SetActive(true);
         MusicControl.SEPlay("CatAssassin/CA_SS");
         // Fight is set here, so the next Atk uses the 1.5 to 3.1 range.
         Me.Fight = true;
@@ -122,11 +122,11 @@ public class isCatAssassin : MonoBehaviour
         MusicControl.SEPlay("CatAssassin/Puru");
         yield return new WaitForSeconds(0.2f);
         // A negative amount is passed, which matches the 30 HP of healing named in the log.
-        Me.Damage(null, -30f, Crit: false);
+        Me.Damage(null, -30f, false);
         if (Di)
         {
             BattelControl.isMonster_Stun = true;
-            BattelControl.M_Stun.gameObject.SetActive(value: true);
+            BattelControl.M_Stun.gameObject.SetActive(true);
             MusicControl.SEPlay("_stun");
             BattelControl.m_BattelNote.SaveDiary(
                 Me.Name_Monster
@@ -147,7 +147,7 @@ public class isCatAssassin : MonoBehaviour
         Lasting += 10;
         Me.BuffRe();
         yield return new WaitForSeconds(1.5f);
-        BattelControl.Map_B(mask: false);
+        BattelControl.Map_B(false);
         Me.Over_T();
         // x 1.2 gives this move the longest wait before the monster acts again.
         Over_Trun(1.2f);

@@ -25,11 +25,11 @@ public class isDesertWolf : MonoBehaviour
     /// Each entry picks the move for one turn: 0 is the normal attack, 1 is Tearing and 2 is Eyes.
     /// The cycle repeats after 8 turns.
     /// </summary>
-    private int[] SkillTable = new int[8] { 0, 1, 0, 2, 0, 1, 1, 2 };
+    private int[] SkillTable = new int[] { 0, 1, 0, 2, 0, 1, 1, 2 };
 
     public void isReset()
     {
-        Me = base.gameObject.GetComponent<Monster>();
+        Me = gameObject.GetComponent<Monster>();
         BattelControl = Me.BattelControl;
         MusicControl = Me.GameControl.MusicControl;
     }
@@ -114,15 +114,15 @@ public class isDesertWolf : MonoBehaviour
     private IEnumerator M_Tearing()
     {
         Me.Anim.Play("Atk", 0, 0f);
-        BattelControl.Map_B(mask: true);
+        BattelControl.Map_B(true);
         // Subtracting 25 widens the crit window. Cri_P 10 passes on rolls 0 to 35, which is 36%.
         bool Crit = Random.Range(0, 100) - 25 <= Me.Cri_P;
         int Your_Hp = You.HP;
         // The effect object is switched off and then on again so that it restarts each time the
         // move is used.
-        Clow.gameObject.SetActive(value: false);
+        Clow.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.5f);
-        Clow.gameObject.SetActive(value: true);
+        Clow.gameObject.SetActive(true);
         MusicControl.SEPlay("wolf_attack");
         MusicControl.SEPlay("wlof_A");
         // The single Crit roll is shared by both hits. Total damage is 2 × 1.3 = 2.6 times
@@ -156,20 +156,20 @@ public class isDesertWolf : MonoBehaviour
             );
         }
 
-        BattelControl.Map_B(mask: false);
+        BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(0.9f);
     }
 
     private IEnumerator M_Eyes()
     {
-        Eyes.gameObject.SetActive(value: false);
-        BattelControl.Map_B(mask: true);
+        Eyes.gameObject.SetActive(false);
+        BattelControl.Map_B(true);
         yield return new WaitForSeconds(0.5f);
-        Eyes.gameObject.SetActive(value: true);
+        Eyes.gameObject.SetActive(true);
         BattelControl.GameControl.CameraShake.Play("CameraShake", 0, 0f);
         MusicControl.SEPlay("wolf_Eyes");
-        You.Damage("沉默", InterimStr, Crit: false);
+        You.Damage("沉默", InterimStr, false);
         // The hero swap, the silence and the turn-ending calls all sit inside this HP check.
         if (You.HP > 0)
         {
@@ -217,7 +217,7 @@ public class isDesertWolf : MonoBehaviour
                 yield return new WaitForSeconds(1.5f);
             }
 
-            BattelControl.Map_B(mask: false);
+            BattelControl.Map_B(false);
             Me.Over_T();
             Over_Trun(0.9f);
         }

@@ -24,11 +24,11 @@ public class isIceGiant : MonoBehaviour
     /// <summary>
     /// The entries are 0 for the normal attack, 1 for Punch and 2 for Wave.
     /// </summary>
-    private int[] SkillTable = new int[9] { 0, 1, 2, 0, 1, 0, 0, 2, 1 };
+    private int[] SkillTable = new int[] { 0, 1, 2, 0, 1, 0, 0, 2, 1 };
 
     public void isReset()
     {
-        Me = base.gameObject.GetComponent<Monster>();
+        Me = gameObject.GetComponent<Monster>();
         BattelControl = Me.BattelControl;
         MusicControl = Me.GameControl.MusicControl;
     }
@@ -97,22 +97,22 @@ public class isIceGiant : MonoBehaviour
     private IEnumerator Skill_Punch()
     {
         Me.Anim.Play("Atk", 0, 0f);
-        BattelControl.Map_B(mask: true);
+        BattelControl.Map_B(true);
         int Your_Hp = You.HP;
         // Crit is widened by 40. Cri_P 10 passes on rolls 0 to 50, which is 51%, and a crit also
         // stuns the hero.
         bool Crit5 = Random.Range(0, 100) - 40 <= Me.Cri_P;
-        Atk_SE.gameObject.SetActive(value: false);
+        Atk_SE.gameObject.SetActive(false);
         yield return new WaitForSeconds(1f);
         MusicControl.SEPlay("w22");
-        Atk_SE.gameObject.SetActive(value: true);
+        Atk_SE.gameObject.SetActive(true);
         if (Crit5)
         {
             // On a crit the damage is the same 2 × InterimStr as on a miss. Only the stun and the
             // crit display are added.
-            You.Damage("暈眩", InterimStr * 2f, Crit: true);
+            You.Damage("暈眩", InterimStr * 2f, true);
             BattelControl.isPlayer_Stun = true;
-            BattelControl.P_Stun.gameObject.SetActive(value: true);
+            BattelControl.P_Stun.gameObject.SetActive(true);
             MusicControl.SEPlay("_stun");
             BattelControl.m_BattelNote.SaveDiary(
                 Me.Name_Monster
@@ -123,7 +123,7 @@ public class isIceGiant : MonoBehaviour
         }
         else
         {
-            You.Damage(null, InterimStr * 2f, Crit: false);
+            You.Damage(null, InterimStr * 2f, false);
             BattelControl.m_BattelNote.SaveDiary(
                 Me.Name_Monster
                 + "對你施展<color=#A43BF2FF>狂擊之拳</color>，造成<color=#FF0000FF>"
@@ -133,7 +133,7 @@ public class isIceGiant : MonoBehaviour
         }
 
         yield return new WaitForSeconds(1.5f);
-        BattelControl.Map_B(mask: false);
+        BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(0.9f);
     }
@@ -143,13 +143,13 @@ public class isIceGiant : MonoBehaviour
         // HP is recorded before both wave hits so that the log shows their combined damage.
         int Your_Hp = You.HP;
         Me.Anim.Play("Skill", 0, 0f);
-        BattelControl.Map_B(mask: true);
+        BattelControl.Map_B(true);
         bool CC = Random.Range(0, 100) <= Me.Cri_P;
         bool C2 = Random.Range(0, 100) <= Me.Cri_P;
-        IG_Wave.gameObject.SetActive(value: false);
+        IG_Wave.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.5f);
         MusicControl.SEPlay("w22");
-        IG_Wave.gameObject.SetActive(value: true);
+        IG_Wave.gameObject.SetActive(true);
         yield return new WaitForSeconds(0.1f);
         MusicControl.SEPlay("hitwave");
         You.Damage(null, InterimStr * 1.6f, CC);
@@ -162,7 +162,7 @@ public class isIceGiant : MonoBehaviour
         You.BuffRe();
         yield return new WaitForSeconds(1.5f);
         BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>霜凍衝擊波</color>，造成<color=#FF0000FF>緩速</color>與<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
-        BattelControl.Map_B(mask: false);
+        BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(1f);
     }

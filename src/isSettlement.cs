@@ -46,14 +46,14 @@ public class isSettlement : MonoBehaviour {
         Re_Obj.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.5f);
         if (Scoreboard.Correct_Answer > 0) {
-            float TimeandTime = 0;
+            float Lerp_Time = 0;
             // The count rises over 15 steps about 0.02 s apart; Time.deltaTime is read once per
             // step, so the Lerp may stop before reaching 1, and the exact value is written after
             // the loop.
             for (int i = 0; i < 15; i++) {
-                TimeandTime += 4 * Time.deltaTime;
+                Lerp_Time += 4 * Time.deltaTime;
                 yield return new WaitForSeconds(0.02f);
-                OOO.text = "答對 <color=#5BFF45FF>" + Mathf.CeilToInt(Mathf.Lerp(0 , Scoreboard.Correct_Answer, TimeandTime)) + "</color> 題";
+                OOO.text = "答對 <color=#5BFF45FF>" + Mathf.CeilToInt(Mathf.Lerp(0 , Scoreboard.Correct_Answer, Lerp_Time)) + "</color> 題";
             }
             OOO.text = "答對 <color=#5BFF45FF>" + Scoreboard.Correct_Answer + "</color> 題";
         } else {
@@ -66,11 +66,11 @@ public class isSettlement : MonoBehaviour {
         print("存入答對題數!!");
 
         if (Scoreboard.Wrong_Answer > 0) {
-            float TimeandTime = 0;
+            float Lerp_Time = 0;
             for (int i = 0; i < 15; i++) {
-                TimeandTime += 4 * Time.deltaTime;
+                Lerp_Time += 4 * Time.deltaTime;
                 yield return new WaitForSeconds(0.02f);
-                XXX.text = "答錯 <color=#FF4444FF>" + Mathf.CeilToInt(Mathf.Lerp(0, Scoreboard.Wrong_Answer, TimeandTime)) + "</color> 題";
+                XXX.text = "答錯 <color=#FF4444FF>" + Mathf.CeilToInt(Mathf.Lerp(0, Scoreboard.Wrong_Answer, Lerp_Time)) + "</color> 題";
             }
             XXX.text = "答錯 <color=#FF4444FF>" + Scoreboard.Wrong_Answer + "</color> 題";
         } else {

@@ -29,11 +29,11 @@ public class isSnowWolf : MonoBehaviour
     /// The entries are 0 for the normal attack, 1 for Eyes, 2 for Howling and 3 for Ice Claw. Each
     /// Howling (2) is followed right away by Ice Claw (3), which hits harder on a frozen hero.
     /// </summary>
-    private int[] SkillTable = new int[9] { 0, 1, 0, 2, 3, 0, 2, 3, 1 };
+    private int[] SkillTable = new int[] { 0, 1, 0, 2, 3, 0, 2, 3, 1 };
 
     public void isReset()
     {
-        Me = base.gameObject.GetComponent<Monster>();
+        Me = gameObject.GetComponent<Monster>();
         BattelControl = Me.BattelControl;
         MusicControl = Me.GameControl.MusicControl;
     }
@@ -106,13 +106,13 @@ public class isSnowWolf : MonoBehaviour
 
     private IEnumerator Skill_Eyes()
     {
-        Eyes.gameObject.SetActive(value: false);
-        BattelControl.Map_B(mask: true);
+        Eyes.gameObject.SetActive(false);
+        BattelControl.Map_B(true);
         yield return new WaitForSeconds(0.5f);
-        Eyes.gameObject.SetActive(value: true);
+        Eyes.gameObject.SetActive(true);
         BattelControl.GameControl.CameraShake.Play("CameraShake", 0, 0f);
         MusicControl.SEPlay("wolf_Eyes");
-        You.Damage("沉默", InterimStr, Crit: false);
+        You.Damage("沉默", InterimStr, false);
         // The swap, the silence and the turn-ending calls happen only when the hero's HP is above
         // 0 after the hit.
         if (You.HP > 0)
@@ -158,7 +158,7 @@ public class isSnowWolf : MonoBehaviour
                 yield return new WaitForSeconds(1.5f);
             }
 
-            BattelControl.Map_B(mask: false);
+            BattelControl.Map_B(false);
             Me.Over_T();
             Over_Trun(0.9f);
         }
@@ -169,21 +169,21 @@ public class isSnowWolf : MonoBehaviour
         // HP is taken before all three hits, so the log shows their combined damage.
         int Your_Hp = You.HP;
         Me.Anim.Play("Howling", 0, 0f);
-        BattelControl.Map_B(mask: true);
+        BattelControl.Map_B(true);
         // Each hit rolls its own crit with a bonus of 33. Cri_P 10 passes on rolls 0 to 43, which
         // is 44%.
         bool Crit_Up1 = Random.Range(0, 100) - 33 <= Me.Cri_P;
         bool Crit_Up2 = Random.Range(0, 100) - 33 <= Me.Cri_P;
         bool Crit_Up3 = Random.Range(0, 100) - 33 <= Me.Cri_P;
-        IceHowling.gameObject.SetActive(value: false);
+        IceHowling.gameObject.SetActive(false);
         // IceHowling2 is toggled off and then on to restart it. IceHowling is restarted later,
         // when the second sound plays.
-        IceHowling2.gameObject.SetActive(value: false);
-        IceHowling2.gameObject.SetActive(value: true);
+        IceHowling2.gameObject.SetActive(false);
+        IceHowling2.gameObject.SetActive(true);
         MusicControl.SEPlay("SnowWolf/SW_SS");
         yield return new WaitForSeconds(0.5f);
         MusicControl.SEPlay("SnowWolf/SW_S");
-        IceHowling.gameObject.SetActive(value: true);
+        IceHowling.gameObject.SetActive(true);
         yield return new WaitForSeconds(0.4f);
         You.Damage("緩速", InterimStr, Crit_Up1);
         // Freeze is set after the first hit, and the Ice Claw that follows in the cycle reads it.
@@ -197,7 +197,7 @@ public class isSnowWolf : MonoBehaviour
         You.Damage(null, InterimStr * 0.7f, Crit_Up3);
         yield return new WaitForSeconds(1f);
         BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>吹雪</color>，造成<color=#FF0000FF>緩速</color>與<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
-        BattelControl.Map_B(mask: false);
+        BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(0.8f);
     }
@@ -205,15 +205,15 @@ public class isSnowWolf : MonoBehaviour
     private IEnumerator Skill_IceClow()
     {
         Me.Anim.Play("Atk", 0, 0f);
-        BattelControl.Map_B(mask: true);
+        BattelControl.Map_B(true);
         int Your_Hp = You.HP;
         bool C2 = Random.Range(0, 100) <= Me.Cri_P;
         bool C3 = Random.Range(0, 100) <= Me.Cri_P;
         // A frozen hero takes twice the claw damage, 1.6 instead of 0.8 per hit, over two hits.
-        float NewAtk = ((!You.Freeze) ? (InterimStr * 0.8f) : (InterimStr * 1.6f));
-        Clow.gameObject.SetActive(value: false);
+        float NewAtk = You.Freeze ? InterimStr * 1.6f : InterimStr * 0.8f;
+        Clow.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.5f);
-        Clow.gameObject.SetActive(value: true);
+        Clow.gameObject.SetActive(true);
         MusicControl.SEPlay("wolf_attack");
         MusicControl.SEPlay("SnowWolf/SW_H");
         You.Damage(null, NewAtk, C2);
@@ -221,7 +221,7 @@ public class isSnowWolf : MonoBehaviour
         You.Damage(null, NewAtk, C3);
         yield return new WaitForSeconds(1f);
         BattelControl.m_BattelNote.SaveDiary(Me.Name_Monster + "對你施展<color=#A43BF2FF>冰晶爪</color>，造成<color=#FF0000FF>" + (Your_Hp - You.HP) + "</color>傷害!");
-        BattelControl.Map_B(mask: false);
+        BattelControl.Map_B(false);
         Me.Over_T();
         Over_Trun(1f);
     }
