@@ -1,6 +1,6 @@
 // The start's scene builders: what Unity keeps in the scene files "Home" and "01" and in the
 // prefabs, built in code. Values that only a scene held (monster stats, floors, names) are the
-// plainest set that lets every job run.
+// plainest set that lets the game run.
 using System;
 using System.Collections.Generic;
 using System.Linq;
